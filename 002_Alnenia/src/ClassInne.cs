@@ -1,0 +1,9 @@
+namespace Alnenia
+{
+    /// <summary>
+    /// Empty class with no members; nothing in these files uses it.
+    /// </summary>
+    class ClassInne
+    {
+    }
+}
