@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Alnenia
 {
-    class FunJson
+    public class FunJson
     {
         public static string OdczytParametr(string par_nazwa, string par_json)
         {

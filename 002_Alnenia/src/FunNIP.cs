@@ -12,8 +12,14 @@ using System.Threading;
 
 namespace Alnenia
 {
-    class FunNIP
+    public class FunNIP
     {
+        // Base addresses of the outside services; point them at a stand-in to test without the real ones.
+        public static string AdresGUS = "https://wyszukiwarkaregon.stat.gov.pl";
+        public static string AdresMF = "https://sprawdz-status-vat.mf.gov.pl";
+        public static string AdresVIES = "https://ec.europa.eu";
+        public static string AdresWL = "https://wl-api.mf.gov.pl";
+
         /// <summary>
         /// Returns 1 when the id matches the country's VAT format, 0 when it doesn't, and -1 for
         /// too short ids, a prefix that differs from kraj, or a country with no rule here.
@@ -65,7 +71,7 @@ namespace Alnenia
                 case "CH": validate = Regex.IsMatch(id, @"^(CHE)(\d{9})(MWST)?$", RegexOptions.IgnoreCase); break;
                 case "CY": validate = Regex.IsMatch(id, @"^(CY)([0-5|9]\d{7}[A-Z])$", RegexOptions.IgnoreCase); break;
                 case "CZ": validate = Regex.IsMatch(id, @"^(CZ)(\d{8,10})(\d{3})?$", RegexOptions.IgnoreCase); break;
-                case "DE": validate = Regex.IsMatch(id, @"^(DE)([1-9]\d{8})", RegexOptions.IgnoreCase); break;
+                case "DE": validate = Regex.IsMatch(id, @"^(DE)([1-9]\d{8})$", RegexOptions.IgnoreCase); break;
                 case "DK": validate = Regex.IsMatch(id, @"^(DK)(\d{8})$", RegexOptions.IgnoreCase); break;
                 case "EE": validate = Regex.IsMatch(id, @"^(EE)(10\d{7})$", RegexOptions.IgnoreCase); break;
                 case "EL": validate = Regex.IsMatch(id, @"^(EL)(\d{9})$", RegexOptions.IgnoreCase); break;
@@ -122,8 +128,8 @@ namespace Alnenia
 
         /// <summary>
         /// The Polish NIP checksum: the first nine digits are weighted 6,5,7,2,3,4,5,6,7, and the
-        /// sum mod 11 must equal the tenth digit. Example: 1234563218 gives sum 134, and 134 % 11 =
-        /// 2, which does not equal 8.
+        /// sum mod 11 must equal the tenth digit. Example: 1234563218 gives sum 118, and 118 % 11 =
+        /// 8, which equals the last digit, so it is valid.
         /// </summary>
         public static bool NIP_IsValid_PL(string nip)
         {
@@ -190,7 +196,7 @@ namespace Alnenia
             string paczka = string.Empty;
             paczka = paczka + "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:ns=\"http://CIS/BIR/PUBL/2014/07\">" + Environment.NewLine;
             paczka = paczka + "<soap:Header xmlns:wsa=\"http://www.w3.org/2005/08/addressing\">" + Environment.NewLine;
-            paczka = paczka + "<wsa:To>https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
+            paczka = paczka + "<wsa:To>" + AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
             paczka = paczka + "<wsa:Action>http://CIS/BIR/PUBL/2014/07/IUslugaBIRzewnPubl/Zaloguj</wsa:Action></soap:Header>" + Environment.NewLine;
             paczka = paczka + "    <soap:Body>" + Environment.NewLine;
             paczka = paczka + "      <ns:Zaloguj>" + Environment.NewLine;
@@ -204,7 +210,7 @@ namespace Alnenia
             try
             {
                 byte[] byteArray = Encoding.UTF8.GetBytes(paczka);
-                byte[] wynik = klient.UploadData("https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
+                byte[] wynik = klient.UploadData(AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
                 // The login reply is read as ASCII. This is enough to find the session id between
                 // the ZalogujResult tags.
                 zaw = Encoding.ASCII.GetString(wynik);
@@ -230,7 +236,7 @@ namespace Alnenia
                 paczka = string.Empty;
                 paczka = paczka + "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:ns=\"http://CIS/BIR/PUBL/2014/07\" xmlns:dat=\"http://CIS/BIR/PUBL/2014/07/DataContract\">" + Environment.NewLine;
                 paczka = paczka + "<soap:Header xmlns:wsa=\"http://www.w3.org/2005/08/addressing\">" + Environment.NewLine;
-                paczka = paczka + "<wsa:To>https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
+                paczka = paczka + "<wsa:To>" + AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
                 paczka = paczka + "<wsa:Action>http://CIS/BIR/PUBL/2014/07/IUslugaBIRzewnPubl/DaneSzukaj</wsa:Action>" + Environment.NewLine; //Przy wyszukiwaniu po NIP w wyniku zwraca też REGON, kolejne operacje o cych parametry pobiera na podstawie REGON
                 paczka = paczka + "</soap:Header>" + Environment.NewLine;
                 paczka = paczka + "  <soap:Body>" + Environment.NewLine;
@@ -244,7 +250,7 @@ namespace Alnenia
                 try
                 {
                     byte[] byteArray = Encoding.ASCII.GetBytes(paczka);
-                    byte[] wynik = klient.UploadData("https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
+                    byte[] wynik = klient.UploadData(AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
                     zaw = Encoding.UTF8.GetString(wynik);
                     zaw = System.Web.HttpUtility.HtmlDecode(zaw);
                     // A hit is recognised by the presence of the province, county and commune
@@ -275,7 +281,7 @@ namespace Alnenia
                     paczka = string.Empty;
                     paczka = paczka + "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:ns=\"http://CIS/BIR/PUBL/2014/07\">" + Environment.NewLine;
                     paczka = paczka + "<soap:Header xmlns:wsa=\"http://www.w3.org/2005/08/addressing\">" + Environment.NewLine;
-                    paczka = paczka + "<wsa:To>https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
+                    paczka = paczka + "<wsa:To>" + AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
                     paczka = paczka + "<wsa:Action>http://CIS/BIR/PUBL/2014/07/IUslugaBIRzewnPubl/DanePobierzPelnyRaport</wsa:Action>" + Environment.NewLine;
                     paczka = paczka + "</soap:Header>" + Environment.NewLine;
                     paczka = paczka + "  <soap:Body>" + Environment.NewLine;
@@ -288,7 +294,7 @@ namespace Alnenia
                     try
                     {
                         byte[] byteArray = Encoding.ASCII.GetBytes(paczka);
-                        byte[] wynik = klient.UploadData("https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
+                        byte[] wynik = klient.UploadData(AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
                         zaw = Encoding.UTF8.GetString(wynik);
                         zaw = System.Web.HttpUtility.HtmlDecode(zaw);
                         wyj_dane = wyj_dane + "<Regon>" + FunTes.XMLParametrOdczyt("fiz_regon9", zaw) + "</Regon>" +
@@ -298,8 +304,8 @@ namespace Alnenia
                                               "<NrLokalu>" + FunTes.XMLParametrOdczyt("fiz_adSiedzNumerLokalu", zaw) + "</NrLokalu>" +
                                               "<Telefon>" + FunTes.XMLParametrOdczyt("fiz_numerTelefonu", zaw) + "</Telefon>" +
                                               "<Faks>" + FunTes.XMLParametrOdczyt("fiz_numerFaksu", zaw) + "</Faks>" +
-                                              "<Email>" + FunTes.XMLParametrOdczyt("fiz_adresEmail", zaw) + "</EMail>" +
-                                              "<Email2>" + FunTes.XMLParametrOdczyt("fiz_adresEmail2", zaw) + "</EMail2>" +
+                                              "<Email>" + FunTes.XMLParametrOdczyt("fiz_adresEmail", zaw) + "</Email>" +
+                                              "<Email2>" + FunTes.XMLParametrOdczyt("fiz_adresEmail2", zaw) + "</Email2>" +
                                               "<Www>" + FunTes.XMLParametrOdczyt("fiz_adresStronyinternetowej", zaw) + "</Www>" +
                                               "<DataZmiany>" + FunTes.XMLParametrOdczyt("fiz_dataZaistnieniaZmiany", zaw) + "</DataZmiany>";
 
@@ -317,7 +323,7 @@ namespace Alnenia
                     paczka = string.Empty;
                     paczka = paczka + "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:ns=\"http://CIS/BIR/PUBL/2014/07\">" + Environment.NewLine;
                     paczka = paczka + "<soap:Header xmlns:wsa=\"http://www.w3.org/2005/08/addressing\">" + Environment.NewLine;
-                    paczka = paczka + "<wsa:To>https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
+                    paczka = paczka + "<wsa:To>" + AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
                     paczka = paczka + "<wsa:Action>http://CIS/BIR/PUBL/2014/07/IUslugaBIRzewnPubl/DanePobierzPelnyRaport</wsa:Action>" + Environment.NewLine;
                     paczka = paczka + "</soap:Header>" + Environment.NewLine;
                     paczka = paczka + "  <soap:Body>" + Environment.NewLine;
@@ -330,7 +336,7 @@ namespace Alnenia
                     try
                     {
                         byte[] byteArray = Encoding.ASCII.GetBytes(paczka);
-                        byte[] wynik = klient.UploadData("https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
+                        byte[] wynik = klient.UploadData(AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
                         zaw = Encoding.UTF8.GetString(wynik);
                         zaw = System.Web.HttpUtility.HtmlDecode(zaw);
                         wyj_dane = wyj_dane  + "<Regon>" + FunTes.XMLParametrOdczyt("praw_regon14", zaw) + "</Regon>" +
@@ -340,8 +346,8 @@ namespace Alnenia
                                               "<NrLokalu>" + FunTes.XMLParametrOdczyt("praw_adSiedzNumerLokalu", zaw) + "</NrLokalu>" +
                                               "<Telefon>" + FunTes.XMLParametrOdczyt("praw_numerTelefonu", zaw) + "</Telefon>" +
                                               "<Faks>" + FunTes.XMLParametrOdczyt("praw_numerFaksu", zaw) + "</Faks>" +
-                                              "<Email>" + FunTes.XMLParametrOdczyt("praw_adresEmail", zaw) + "</EMail>" +
-                                              "<Email2>" + FunTes.XMLParametrOdczyt("praw_adresEmail2", zaw) + "</EMail2>" +
+                                              "<Email>" + FunTes.XMLParametrOdczyt("praw_adresEmail", zaw) + "</Email>" +
+                                              "<Email2>" + FunTes.XMLParametrOdczyt("praw_adresEmail2", zaw) + "</Email2>" +
                                               "<Www>" + FunTes.XMLParametrOdczyt("praw_adresStronyinternetowej", zaw) + "</Www>" +
                                               "<DataZmiany>" + FunTes.XMLParametrOdczyt("praw_dataZaistnieniaZmiany", zaw) + "</DataZmiany>";
                     }
@@ -359,7 +365,7 @@ namespace Alnenia
                 paczka = string.Empty;
                 paczka = paczka + "<soap:Envelope xmlns:soap=\"http://www.w3.org/2003/05/soap-envelope\" xmlns:ns=\"http://CIS/BIR/PUBL/2014/07\">" + Environment.NewLine;
                 paczka = paczka + "<soap:Header xmlns:wsa=\"http://www.w3.org/2005/08/addressing\">" + Environment.NewLine;
-                paczka = paczka + "<wsa:To>https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
+                paczka = paczka + "<wsa:To>" + AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc</wsa:To>" + Environment.NewLine;
                 paczka = paczka + "<wsa:Action>http://CIS/BIR/PUBL/2014/07/IUslugaBIRzewnPubl/Wyloguj</wsa:Action></soap:Header>" + Environment.NewLine;
                 paczka = paczka + "    <soap:Body>" + Environment.NewLine;
                 paczka = paczka + "      <ns:Wyloguj>" + Environment.NewLine;
@@ -370,7 +376,7 @@ namespace Alnenia
                 try
                 {
                     byte[] byteArray = Encoding.ASCII.GetBytes(paczka);
-                    byte[] wynik = klient.UploadData("https://wyszukiwarkaregon.stat.gov.pl/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
+                    byte[] wynik = klient.UploadData(AdresGUS + "/wsBIR/UslugaBIRzewnPubl.svc", "POST", byteArray);
                     zaw = Encoding.UTF8.GetString(wynik);
                 }
                 catch (Exception ex)
@@ -406,7 +412,7 @@ namespace Alnenia
         {
             int wynik = -2;             //Błąd połączenia
             wyj_dane = "";
-            string serviceUrl = "https://sprawdz-status-vat.mf.gov.pl";
+            string serviceUrl = AdresMF;
             string action = "http://www.mf.gov.pl/uslugiBiznesowe/uslugiDomenowe/AP/WeryfikacjaVAT/2018/03/01/WeryfikacjaVAT/SprawdzNIP";
 
             // Non-digits are removed first, so "PL" or dashes in the input do not break the
@@ -519,7 +525,7 @@ namespace Alnenia
                 // later HTTPS call.
                 ServicePointManager.Expect100Continue = true;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                result = klient.UploadString("https://ec.europa.eu/taxation_customs/vies/services/checkVatService", soap);
+                result = klient.UploadString(AdresVIES + "/taxation_customs/vies/services/checkVatService", soap);
                 validate = result.Contains("<valid>true</valid>");
 
                 if (validate)
@@ -558,9 +564,7 @@ namespace Alnenia
                                     int j = nrdomu.IndexOf("/");
                                     if (j > 0)
                                         {
-                                        // Substring(0, j-1) also drops the character just before
-                                        // the slash.
-                                        wyj_dane = wyj_dane + "<NrDomu>" + nrdomu.Substring(0,j-1) + "</NrDomu>";
+                                        wyj_dane = wyj_dane + "<NrDomu>" + nrdomu.Substring(0,j) + "</NrDomu>";
                                         wyj_dane = wyj_dane + "<NrLokalu>" + nrdomu.Substring(j+1) + "</NrLokalu>";
                                         }
                                     else
@@ -575,7 +579,7 @@ namespace Alnenia
                     }
                     else
                     {
-                        wyj_dane = "<Adres>" + adres + "</Adres>";
+                        wyj_dane += "<Adres>" + adres + "</Adres>";
                     }
                 }
             }
@@ -594,7 +598,7 @@ namespace Alnenia
         {
             opis_blad = "";
             string[] wynik = new string[0];
-            string url = "https://wl-api.mf.gov.pl/api/search/nip/@NIP?date=@DATA";
+            string url = AdresWL + "/api/search/nip/@NIP?date=@DATA";
             par_nip = par_nip.Replace("-","");
             par_nip = par_nip.Replace(" ", "");
             url = url.Replace("@NIP", par_nip);
@@ -661,7 +665,7 @@ namespace Alnenia
         public static bool BL_SprawdzRachunek(string par_nip, string par_rachunek,out string dane)
         {
             dane = "";
-            string zap = "https://wl-api.mf.gov.pl/api/check/nip/@NIP/bank-account/@RACHUNEK?date=@DATA";
+            string zap = AdresWL + "/api/check/nip/@NIP/bank-account/@RACHUNEK?date=@DATA";
             par_nip = par_nip.Replace("-", "");
             par_nip = par_nip.Replace(" ", "");
             par_rachunek = par_rachunek.Replace(" ", "");
@@ -715,8 +719,8 @@ namespace Alnenia
             }
             if (par_nipy.Length > 0) par_nipy = par_nipy.Substring(0, par_nipy.Length - 1);
 
-            string zap = "https://wl-api.mf.gov.pl/api/search/nip/@NIP?date=@DATA";
-            if (par_nipy.Contains(",") ) zap = "https://wl-api.mf.gov.pl/api/search/nips/@NIP?date=@DATA";
+            string zap = AdresWL + "/api/search/nip/@NIP?date=@DATA";
+            if (par_nipy.Contains(",") ) zap = AdresWL + "/api/search/nips/@NIP?date=@DATA";
             zap = zap.Replace("@NIP", par_nipy);
             zap = zap.Replace("@DATA", DateTime.Now.Date.ToString("yyyy-MM-dd"));
 
@@ -730,10 +734,8 @@ namespace Alnenia
                     string czyt = klient.DownloadString(zap);
                     if (czyt.Length > 0)
                     {
-                        // The fragments are looked up with the NIP exactly as given. Input
-                        // containing spaces or dashes will not match the cleaned "nip" value in
-                        // the reply.
-                        for (int i=0; i < lista_nip.Count; i++) lista_wynik.Add(BL_JsonKontrahent(lista_nip[i],czyt));
+                        // The fragments are looked up with the cleaned NIPs, as sent in the URL.
+                        for (int i=0; i < lista_nip.Count; i++) lista_wynik.Add(BL_JsonKontrahent(par_nipy.Split(',')[i],czyt));
                         klucz = FunJson.OdczytParametr("requestId", czyt);
                     }
                     return true;
@@ -768,8 +770,8 @@ namespace Alnenia
             }
             if (par_rachunki.Length > 0) par_rachunki = par_rachunki.Substring(0, par_rachunki.Length - 1);
 
-            string zap = "https://wl-api.mf.gov.pl/api/search/bank-account/@RACHUNEK?date=@DATA";
-            if (par_rachunki.Contains(",")) zap = "https://wl-api.mf.gov.pl/api/search/bank-accounts/@RACHUNEK?date=@DATA";
+            string zap = AdresWL + "/api/search/bank-account/@RACHUNEK?date=@DATA";
+            if (par_rachunki.Contains(",")) zap = AdresWL + "/api/search/bank-accounts/@RACHUNEK?date=@DATA";
             zap = zap.Replace("@RACHUNEK", par_rachunki);
             zap = zap.Replace("@DATA", DateTime.Now.Date.ToString("yyyy-MM-dd"));
 
@@ -783,7 +785,7 @@ namespace Alnenia
                     string czyt = klient.DownloadString(zap);
                     if (czyt.Length > 0)
                     {
-                        for (int i = 0; i < lista_rachunki.Count; i++) lista_wynik.Add(BL_JsonKontrahent(lista_nip[i], czyt));
+                        for (int i = 0; i < lista_rachunki.Count; i++) lista_wynik.Add(BL_JsonKontrahent(lista_nip[i].Replace(" ", "").Replace("-", ""), czyt));
                         klucz = FunJson.OdczytParametr("requestId", czyt);
                     }
                     return true;
@@ -813,8 +815,8 @@ namespace Alnenia
                 int jsnkon = par_json.IndexOf("},{\"name\":", jsnpocz);
                 if (jsnkon < 0) 
                 {
-                    jsnkon = par_json.IndexOf("}],");
-                    if (jsnkon < 0) jsnkon = par_json.IndexOf("}}");
+                    jsnkon = par_json.IndexOf("}],", jsnpocz);
+                    if (jsnkon < 0) jsnkon = par_json.IndexOf("}}", jsnpocz);
                 }
                 // A match or start at position 0 is treated as not found. The +1 keeps the closing
                 // brace.

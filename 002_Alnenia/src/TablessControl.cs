@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Alnenia
 {
-	class TablessControl : TabControl
+	public class TablessControl : TabControl
 	{
 		protected override void WndProc(ref Message m)
 		{
