@@ -1,8 +1,9 @@
 #!/usr/bin/env bash
-# Builds both projects and the tests, runs every test under Xvfb.
+# Builds both projects and the tests, starts the PostgreSQL stand-in, runs every test under Xvfb.
 set -eu
 cd "$(dirname "$0")/.."
-export MONO_IOMAP=all
+bash stubs/postgres/start.sh
+export PGHOST=127.0.0.1 PGUSER=postgres PGPASSWORD=dmsarchiw MONO_IOMAP=all
 dotnet build tests/DMSArchiw.Tests.csproj -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 status=0

@@ -77,7 +77,7 @@ namespace DMSArchiw
             }
             catch (Exception ex)
             {
-                FunSys.ErrorHandler(ex, "Błąd odczytu menu Rejestry", sql);
+                SystemFunctions.ErrorHandler(ex, "Błąd odczytu menu Rejestry", sql);
             }
         }
 
@@ -274,7 +274,7 @@ namespace DMSArchiw
             }
             catch (Exception ex)
             {
-                FunSys.ErrorHandler(ex, "Błąd odczytu menu Użytkownicy", sql);
+                SystemFunctions.ErrorHandler(ex, "Błąd odczytu menu Użytkownicy", sql);
             }
         }
 
@@ -462,7 +462,7 @@ namespace DMSArchiw
             }
             catch (Exception ex)
             {
-                FunSys.ErrorHandler(ex, "Błąd odczytu menu Dokumenty", sql);
+                SystemFunctions.ErrorHandler(ex, "Błąd odczytu menu Dokumenty", sql);
             }
         }
 

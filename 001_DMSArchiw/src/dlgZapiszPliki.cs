@@ -187,7 +187,11 @@ namespace DMSArchiw {
                 // Only items with a pending action are copied. The copies have their Tag cleared,
                 // so the caller's list keeps its tags.
                 if (itm.Tag.ToString() != "") {
-                    lst.Items.Add((ListViewItem)itm.Clone());
+                    var kopia = (ListViewItem)itm.Clone();
+                    // Mono's Clone leaves out the group and the sub-items' tags that ZapiszPlik reads.
+                    kopia.Group = itm.Group;
+                    kopia.SubItems[1].Tag = itm.SubItems[1].Tag;
+                    lst.Items.Add(kopia);
                 }
             }
             arcid = par_arcid;
