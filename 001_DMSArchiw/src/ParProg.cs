@@ -65,6 +65,19 @@ namespace DMSArchiw
         }
 
         /// <summary>
+        /// Reads what the main window needs before it exists: its size and position as it was
+        /// closed, and the last admin mode.
+        /// </summary>
+        public static void OdczytStart()
+        {
+            OknoStartSzer = Convert.ToInt32(FunReg.ProgSubKeyRead("Okno", "Szerokość", "0"));
+            OknoStartWys = Convert.ToInt32(FunReg.ProgSubKeyRead("Okno", "Wysokość", "0"));
+            OknoStartX = Convert.ToInt32(FunReg.ProgSubKeyRead("Okno", "X", "0"));
+            OknoStartY = Convert.ToInt32(FunReg.ProgSubKeyRead("Okno", "Y", "0"));
+            TrybAdmin = FunReg.ProgKeyRead("Ostatni tryb admin", "0") == "1";
+        }
+
+        /// <summary>
         /// Reads the options kept for the logged-in user and the document window's look.
         /// </summary>
         public static void OdczytUser()

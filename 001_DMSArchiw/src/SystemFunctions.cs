@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -117,13 +118,17 @@ namespace DMSArchiw
         {
             string klucz = @"Wyglad\" + nazwa;
             if (FunReg.ProgSubKeyRead(klucz, "Ustaw", "0") != "1") return false;
+            // Placed from the first position on, so each column lands where it was kept.
+            SortedList<int, DataGridViewColumn> kolejnosc = new SortedList<int, DataGridViewColumn>();
             foreach (DataGridViewColumn kol in g.Columns)
             {
                 string[] wartosc = FunReg.ProgSubKeyRead(klucz, kol.Name, "").Split(';');
                 if (wartosc.Length != 2) continue;
-                kol.DisplayIndex = Math.Min(Convert.ToInt32(wartosc[0]), g.Columns.Count - 1);
+                kolejnosc[Convert.ToInt32(wartosc[0])] = kol;
                 kol.Width = Convert.ToInt32(wartosc[1]);
             }
+            foreach (KeyValuePair<int, DataGridViewColumn> kol in kolejnosc)
+                kol.Value.DisplayIndex = Math.Min(kol.Key, g.Columns.Count - 1);
             string sort = FunReg.ProgSubKeyRead(klucz, "Sortowanie", "");
             if (sort.Length > 1 && g.Columns.Contains(sort.Substring(1)))
                 g.Sort(g.Columns[sort.Substring(1)], sort[0] == 'D' ? System.ComponentModel.ListSortDirection.Descending : System.ComponentModel.ListSortDirection.Ascending);
@@ -167,9 +172,58 @@ namespace DMSArchiw
         public static string ComboFiltrOpis(string kolumna, string znak, string wartosc)
         {
             if (kolumna.Length == 0 || kolumna == "(brak)") return "";
-            if (kolumna.StartsWith("#")) return "Filtr: " + kolumna;
+            if (kolumna.StartsWith("#")) return kolumna;
             if (wartosc.Length == 0) return "";
-            return "Filtr: " + kolumna + (znak == "~" ? " zawiera " : " = ") + wartosc;
+            return kolumna + (znak == "~" ? " zawiera " : " = ") + wartosc;
+        }
+
+        /// <summary>
+        /// Puts the form into the side panel in place of what it held, and marks the panel and
+        /// the form with the tag the panel's users look for.
+        /// </summary>
+        private static void ZasobnikWstaw(Panel zasobnik, Form frm, string tag)
+        {
+            foreach (Control ctr in new List<Control>(zasobnik.Controls.Cast<Control>()))
+                if (ctr is Form) ctr.Dispose();
+            frm.TopLevel = false;
+            frm.FormBorderStyle = FormBorderStyle.None;
+            frm.Dock = DockStyle.Fill;
+            frm.Tag = tag;
+            zasobnik.Tag = tag;
+            zasobnik.Controls.Add(frm);
+            frm.Show();
+        }
+
+        /// <summary>
+        /// Shows the print preview in the side panel; an open preview of the same origin takes
+        /// the new parameters.
+        /// </summary>
+        public static void ZasobnikWydrukOtworz(Panel panPanel, Panel panWczytaj, Form parent, string opcjaFrom, ParametryRaportu par)
+        {
+            panWydruk pan = panPanel.Controls["panWydruk"] as panWydruk;
+            if (pan != null && pan.RapRodzaj == opcjaFrom)
+            {
+                pan.RaportOdczyt(par, true);
+                return;
+            }
+            panPanel.Width = 500;
+            ZasobnikWstaw(panPanel, new panWydruk(panWczytaj, panPanel, opcjaFrom, parent, par), "wydruk");
+        }
+
+        /// <summary>
+        /// Shows the search panel for the grid in the side panel.
+        /// </summary>
+        public static void ZasobnikZnajdzOtworz(Panel panPanel, Panel panWczytaj, Form parent, string opcjaFrom, DataGridView grid)
+        {
+            ZasobnikWstaw(panPanel, new panZnajdz(panPanel, parent, opcjaFrom, grid), "znajdz");
+        }
+
+        /// <summary>
+        /// Shows the help panel in the tray.
+        /// </summary>
+        public static void ZasobnikPomocOtworz(Panel zasobnik, Form parent)
+        {
+            ZasobnikWstaw(zasobnik, new panPomoc(zasobnik, parent), "pomoc");
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace DMSArchiw
             // report below takes it from ParRej.
             FunBaza.BazaPlikow(rap.rej_id, out rap.baza_nazwa, out rap.baza_login, out rap.baza_haslo);
 
-            FunSys.ZasobnikWydrukOtworz(pan_panel, pan_wczytaj, this, opcja_from, rap);
+            SystemFunctions.ZasobnikWydrukOtworz(pan_panel, pan_wczytaj, this, opcja_from, rap);
             pan_panel.Visible = true;
             // The panels are redrawn at once so the wait cursor and loading panel appear before
             // the report work takes over.
@@ -94,12 +94,12 @@ namespace DMSArchiw
             }
             par.karkomenda = adapter.SelectCommand.CommandText;
             par.karokno = this;
-            par.rapfiltr = FunSys.ComboFiltrOpis(cmbfiltr.Text, cmbznak.Text, txtfiltr.Text);
+            par.rapfiltr = SystemFunctions.ComboFiltrOpis(cmbfiltr.Text, cmbznak.Text, txtfiltr.Text);
             par.baza_nazwa = ParRej.baza_nazwa;
             par.baza_login = ParRej.baza_login;
             par.baza_haslo = ParRej.baza_haslo;
 
-            FunSys.ZasobnikWydrukOtworz(pan_panel, pan_wczytaj, this, opcja_from, par);
+            SystemFunctions.ZasobnikWydrukOtworz(pan_panel, pan_wczytaj, this, opcja_from, par);
             pan_panel.Visible = true;
         }
 
@@ -559,7 +559,7 @@ namespace DMSArchiw
                         plik_ext = plik_ext.ToLower();
 
                         //Dodaj obraz ikony
-                        int imgidx = FunSys.IkonyIndeks(lista16, lista32, plik_ext);
+                        int imgidx = SystemFunctions.IkonyIndeks(lista16, lista32, plik_ext);
                         lvi.ImageIndex = imgidx;
 
                         //Dodaj wiersz
@@ -571,7 +571,7 @@ namespace DMSArchiw
             }
             catch (Exception e)
             {
-                FunSys.ErrorHandler(e, "Błąd odczytu danych z bazy: " + ParRej.baza_nazwa, sql);
+                SystemFunctions.ErrorHandler(e, "Błąd odczytu danych z bazy: " + ParRej.baza_nazwa, sql);
             }
 
             blok_podglad = false;

@@ -14,11 +14,6 @@ namespace DMSArchiw
 public partial class karARDOK : System.Windows.Forms.Form
 {
 
-  /// <summary>
-  /// Static, so the sort order is shared by every window of this form. It holds the ORDER BY clause
-  /// with a leading space.
-  /// </summary>
-  private static string komORDER;
 //---------------------------------------------------------------------------
 private string[] PlikiTmpZalacznika() 
 {
@@ -188,7 +183,7 @@ private void WydrukGrafika(string opcja_from)
 {
   string[] tmp = PlikiTmpZalacznika();
   // Nothing happens without a selected file. The print uses only the first selected file and its
-  // column 3 value.
+  // file id (column 4).
   if (tmp.Length > 0)
   {
     butAnuluj.Focus();
@@ -199,7 +194,7 @@ private void WydrukGrafika(string opcja_from)
     par.rapnazwa = "Grafika";
     par.rej_id = ParRej.rej_id; 
     par.dok_id = ParDok.arc_id;
-    par.rej_nrod = lstPliki.SelectedItems[0].SubItems[3].Text; 
+    par.rej_nrod = lstPliki.SelectedItems[0].SubItems[4].Text; 
     par.rej_nrdo = tmp[0];
     par.rej_docs = "";
     par.raptytul = txtSkanNazwa.Tag.ToString();
@@ -233,7 +228,7 @@ private void menuPlikiGrupa_Click(object sender, System.EventArgs e)
     else
       itmLV.Group = lstPliki.Groups[0];
     ParDok.mod_zrodla = true;
-    itmLV.Tag = "E";
+    if (itmLV.Tag.ToString() != "N") itmLV.Tag = "E";
     butZastosuj.Enabled = true;
   }
 }
@@ -716,6 +711,8 @@ private void lstPliki_DragDrop(object sender, DragEventArgs e)
     // Only the first dragged item moves, even when several are selected.
     ListViewItem draggedItem = (e.Data.GetData(typeof(ListView.SelectedListViewItemCollection)) as ListView.SelectedListViewItemCollection)[0];
     ListViewItem newItem = (ListViewItem)draggedItem.Clone();
+    // Mono's Clone leaves out the sub-items' tags; the user id is read from SubItems[1].Tag.
+    newItem.SubItems[1].Tag = draggedItem.SubItems[1].Tag;
     // The copy takes the target's group, so dragging also moves files between groups.
     newItem.Group = itmc.Group;
     // The index is read before removal, so an item dragged down lands after the target and one
@@ -729,7 +726,7 @@ private void lstPliki_DragDrop(object sender, DragEventArgs e)
     butZastosuj.Enabled = true;
     foreach (ListViewItem itm in lstPliki.Items)
     {
-      itm.Tag = "E";
+      if (itm.Tag.ToString() != "N") itm.Tag = "E";
     }
   }
   else if (e.Effect == DragDropEffects.Copy) 

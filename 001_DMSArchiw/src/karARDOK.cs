@@ -173,7 +173,7 @@ namespace DMSArchiw
             }
             catch (Exception e)
             {
-                FunSys.ErrorHandler(e, "Błąd połączenia lub wykonania komendy SQL", polkom);
+                SystemFunctions.ErrorHandler(e, "Błąd połączenia lub wykonania komendy SQL", polkom);
                 return false;
             }
             butZastosuj.Enabled = Blok;
@@ -216,7 +216,7 @@ namespace DMSArchiw
             {
                 war_where = " And d.rej_id = " + ParRej.rej_id.ToString();
                 if (ParRej.dok_id > 0)
-                    war_where = " And d.dok_id = " + ParRej.dok_id.ToString();
+                    war_where += " And d.dok_id = " + ParRej.dok_id.ToString();
             }
             else if (ParRej.grupa_rodzaj == "u" & ParRej.rej_rodzaj == "g")
             {
@@ -396,7 +396,7 @@ namespace DMSArchiw
             txtdok_data.Enabled = true;
             butZapisz.Enabled = true;
             txtSkanNazwa.Text = "";
-            lstPliki.Clear();
+            lstPliki.Items.Clear();
             tabDokument.Text = "Nowe archiwum";
             ParDok.dok_edycja = true;
             gridObieg.Rows.Clear();
@@ -688,7 +688,7 @@ namespace DMSArchiw
             else
             {
                 Cursor.Current = Cursors.Default;
-                FunSys.LockWindowUpdate((IntPtr)0);
+                SystemFunctions.LockWindowUpdate((IntPtr)0);
                 DokumentAllClear();
                 RejestryPopulate();
                 MessageBox.Show((IWin32Window)this, "Brak aktualnego rekordu. Kartoteka zostanie automatycznie odświeżona.",

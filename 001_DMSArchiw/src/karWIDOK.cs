@@ -183,11 +183,12 @@ namespace DMSArchiw
 
                 //---------------------------------------------------------------------
                 // wspólne właściwości
+                // .NET raises a width below MinimumWidth to it; Mono throws, so the two hidden columns get it directly
                 gridWIDOK.Columns["arc_id"].HeaderCell.Value = "Rekord id";
-                gridWIDOK.Columns["arc_id"].Width = 0;
+                gridWIDOK.Columns["arc_id"].Width = gridWIDOK.Columns["arc_id"].MinimumWidth;
                 gridWIDOK.Columns["arc_id"].Visible = false;
                 gridWIDOK.Columns["rej_order"].HeaderCell.Value = "Rejestr order";
-                gridWIDOK.Columns["rej_order"].Width = 0;
+                gridWIDOK.Columns["rej_order"].Width = gridWIDOK.Columns["rej_order"].MinimumWidth;
                 gridWIDOK.Columns["rej_order"].Visible = false;
                 gridWIDOK.Columns["rej_id"].HeaderCell.Value = "Rejestr id";
                 gridWIDOK.Columns["rej_id"].DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleRight;
@@ -673,7 +674,7 @@ namespace DMSArchiw
                     readrek.Read();
                     String bnazwa = readrek["baza_nazwa"].ToString();
                     String blogin = readrek["baza_login"].ToString();
-                    String bhaslo = readrek["baza_haslo"].ToString();
+                    String bhaslo = FunHas.HasloDekoduj(readrek["baza_haslo"].ToString(), blogin);
                     readrek.Close();
                     readrek.Dispose();
 
@@ -709,7 +710,7 @@ namespace DMSArchiw
                     readrek.Read();
                     String bnazwa = readrek["baza_nazwa"].ToString();
                     String blogin = readrek["baza_login"].ToString();
-                    String bhaslo = readrek["baza_haslo"].ToString();
+                    String bhaslo = FunHas.HasloDekoduj(readrek["baza_haslo"].ToString(), blogin);
                     readrek.Close();
                     readrek.Dispose();
 
@@ -782,7 +783,7 @@ namespace DMSArchiw
                     readrek.Read();
                     String bnazwa = readrek["baza_nazwa"].ToString();
                     String blogin = readrek["baza_login"].ToString();
-                    String bhaslo = readrek["baza_haslo"].ToString();
+                    String bhaslo = FunHas.HasloDekoduj(readrek["baza_haslo"].ToString(), blogin);
                     readrek.Close();
                     readrek.Dispose();
 

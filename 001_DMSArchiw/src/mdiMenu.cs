@@ -1652,10 +1652,10 @@ namespace DMSArchiw
 							// lock is paired with LockWindowUpdate(IntPtr.Zero), which unlocks
 							// whatever window is locked.
 							SystemFunctions.LockWindowUpdate(this.Handle);
-							// "karFORMS" keeps a child of that name open. DokumentyMoznaZamknac
-							// and the print handler cast the child named "karFORMS" to karARDOK,
+							// "karARDOK" keeps a child of that name open. DokumentyMoznaZamknac
+							// and the print handler cast the child named "karARDOK" to karARDOK,
 							// so that name must belong only to karARDOK.
-							ZamknijOknaMDI("karFORMS");
+							ZamknijOknaMDI("karARDOK");
 							// nowy mdi
 							form_dok = new karARDOK(panWczytaj, this, panPanel, treeMenu, id, akt_treemenu_tag, node.Text, node.FullPath, mode, m2_typ, m2, m4, wynik, wnazwa, info_rejestry);
 							// ustaw parent MDI
@@ -2412,12 +2412,12 @@ namespace DMSArchiw
 		//*** powtórzenie w treeMenu_BeforeLabelEdit i treeMenu_AfterSelect ***
 		private bool DokumentyMoznaZamknac()
 		{
-			// Only the child named "karFORMS" is asked. With no such child the answer is true.
+			// Only the child named "karARDOK" is asked. With no such child the answer is true.
 			bool rezultat = true;
 			karARDOK dok_form = null;
 			foreach (Form child in this.MdiChildren)
 			{
-				if (child.Name == "karFORMS")
+				if (child.Name == "karARDOK")
 				{
 					dok_form = (karARDOK)child;
 					break;
@@ -2431,11 +2431,11 @@ namespace DMSArchiw
 		//*** powtórzenie w many-button ***
 		private void DokumentyZamknij()
 		{
-			// Closes only the document in the "karFORMS" child, and the child itself stays open.
+			// Closes only the document in the "karARDOK" child, and the child itself stays open.
 			karARDOK dok_form = null;
 			foreach (Form child in this.MdiChildren)
 			{
-				if (child.Name == "karFORMS")
+				if (child.Name == "karARDOK")
 				{
 					dok_form = (karARDOK)child;
 					dok_form.DokumentZamknij();
@@ -2641,7 +2641,7 @@ namespace DMSArchiw
 								row.Read();
 								string baza_nazwa = row["baza_nazwa"].ToString();
 								string baza_login = row["baza_login"].ToString();
-								string baza_haslo = row["baza_haslo"].ToString();
+								string baza_haslo = FunHas.HasloDekoduj(row["baza_haslo"].ToString(), baza_login);
 								row.Close();
 								row.Dispose();
 								// A positive result from BazaJest means the register's file
@@ -2659,7 +2659,7 @@ namespace DMSArchiw
 									{
 										odp = DialogResult.Yes;
 										string lanPlik = FunBaza.UtworzParConStr(ParBaza.BazaRodzaj, ParBaza.BazaLokalizacja, baza_nazwa, baza_login, baza_haslo);
-										bool lanbool = FunBaza.ExistsEX("SELECT * FROM arc_dokumenty_pliki", lanPlik);
+										bool lanbool = FunBaza.ExistsEX("SELECT * FROM arc_dokumenty_pliki_img", lanPlik);
 										odp = DialogResult.Yes;
 										if (lanbool)
 										{
@@ -2827,16 +2827,25 @@ namespace DMSArchiw
 		// menu: Słowniki - rejestry
 		private void mnuSlownikiRejestry_Click(object sender, System.EventArgs e)
 		{
+			sloSLOWNIK slo = new sloSLOWNIK("arc_rejestry_grupy");
+			slo.Owner = this;
+			slo.Show();
 		}
 
 		// menu: Słowniki - użytkownicy
 		private void mnuSlownikiUzytkownicy_Click(object sender, System.EventArgs e)
 		{
+			sloSLOWNIK slo = new sloSLOWNIK("db_users_grupy");
+			slo.Owner = this;
+			slo.Show();
 		}
 
 		// menu: Słowniki - dokumenty
 		private void mnuSlownikiDokumenty_Click(object sender, System.EventArgs e)
 		{
+			sloSLOWNIK slo = new sloSLOWNIK("slo_dokumenty_grupy");
+			slo.Owner = this;
+			slo.Show();
 		}
 
 		#endregion
@@ -2850,6 +2859,14 @@ namespace DMSArchiw
 		{
 			// zapis ostatniego użycia trybu administratora
 			if (ParBaza.UserAdmin) FunReg.ProgKeySave("Ostatni tryb admin", Convert.ToInt16(ParProg.TrybAdmin).ToString());
+			// rozmiar i położenie okna na następne uruchomienie
+			if (this.WindowState == FormWindowState.Normal)
+			{
+				FunReg.ProgSubKeySave("Okno", "Szerokość", this.Width.ToString());
+				FunReg.ProgSubKeySave("Okno", "Wysokość", this.Height.ToString());
+				FunReg.ProgSubKeySave("Okno", "X", this.Left.ToString());
+				FunReg.ProgSubKeySave("Okno", "Y", this.Top.ToString());
+			}
 		}
 
 		private void menuTree2Szerokosc_Click(object sender, EventArgs e)
@@ -3557,7 +3574,7 @@ namespace DMSArchiw
 		private void mnuNarzedziaBazy_Click(object sender, System.EventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			Form dlgBaza = new dlgLista(ParBaza.BazaNazwa, 0, false);
+			Form dlgBaza = new dlgLista(ParBaza.BazaPolaczenie, 0, false);
 			dlgBaza.Left = this.Left + 100;
 			dlgBaza.Top = this.Top + 100;
 			dlgBaza.ShowDialog(this);
@@ -3633,7 +3650,7 @@ namespace DMSArchiw
 		private void mnuKartotekaDrukuj_Click(object sender, EventArgs e)
 		{
 			// dokumentCH
-			if (this.ActiveMdiChild != null && this.ActiveMdiChild.Name == "karFORMS")
+			if (this.ActiveMdiChild != null && this.ActiveMdiChild.Name == "karARDOK")
 			{
 				// Printing acts only when the active child is the register form. The menu item is
 				// still enabled for any child.

@@ -15,6 +15,9 @@ namespace DMSArchiw.Tests
 
         public BazaTestowa()
         {
+            // Windows a previous test left open are closed first.
+            foreach (System.Windows.Forms.Form f in new System.Collections.Generic.List<System.Windows.Forms.Form>(System.Linq.Enumerable.Cast<System.Windows.Forms.Form>(System.Windows.Forms.Application.OpenForms)))
+                f.Dispose();
             Assert.True(FunBaza.BazaUtworz("sdf", Folder, Nazwa, "", ""));
             Assert.True(FunBaza.BazaStruktura("sdf", Folder, Nazwa, "", "", ParProg.PlikBazy));
             Zaloguj();

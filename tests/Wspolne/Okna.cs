@@ -13,6 +13,18 @@ namespace DMSArchiw.Tests
     /// </summary>
     public static class Okna
     {
+        private static readonly HashSet<Form> Widziane = new HashSet<Form>();
+
+        static Okna()
+        {
+            // Dialogs the program leaves undisposed with an owner crash Mono's finalizer when the
+            // test domain unloads; they are kept from finalization instead.
+            AppDomain.CurrentDomain.DomainUnload += (s, e) =>
+            {
+                foreach (Form f in Widziane.Concat(Application.OpenForms.Cast<Form>())) GC.SuppressFinalize(f);
+            };
+        }
+
         public static List<string> Odpowiadaj(Action akcja, params DialogResult[] odpowiedzi)
         {
             return Odpowiadaj(akcja, null, odpowiedzi);
@@ -26,8 +38,11 @@ namespace DMSArchiw.Tests
             Timer timer = new Timer() { Interval = 30 };
             timer.Tick += (s, e) =>
             {
+                // A dialog shown again (e.g. a login asked once more) is answered again.
+                obsluzone.RemoveWhere(f => !f.Visible);
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                 {
+                    Widziane.Add(f);
                     if (!f.Visible || !f.Modal || obsluzone.Contains(f)) continue;
                     obsluzone.Add(f);
                     FieldInfo pole = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);

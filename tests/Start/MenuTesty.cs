@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DMSArchiw.Tests
+{
+    /// <summary>
+    /// The main window's Widok, Narzędzia and Pomoc menus, run from their handlers.
+    /// </summary>
+    public class MenuTesty
+    {
+        private readonly BazaTestowa baza = new BazaTestowa();
+
+        [Fact]
+        public void WidokMenuStatusIRozmiarOknaPrzyNastepnymStarcie()
+        {
+            mdiMenu okno = OknoGlowne.Otworz(baza);
+            foreach (string[] widok in new[] { new[] { "mnuWidokMenu", "treeMenu" }, new[] { "mnuWidokStatus", "statusMenu" } })
+            {
+                Okna.Pole<ToolStripMenuItem>(okno, widok[0]).Checked = false;
+                Okna.Wywolaj(okno, widok[0] + "_Click");
+                Assert.False(Okna.Pole<Control>(okno, widok[1]).Visible);
+                Okna.Pole<ToolStripMenuItem>(okno, widok[0]).Checked = true;
+                Okna.Wywolaj(okno, widok[0] + "_Click");
+                Assert.True(Okna.Pole<Control>(okno, widok[1]).Visible);
+            }
+
+            okno.WindowState = FormWindowState.Normal;
+            okno.SetBounds(30, 40, 1100, 800);
+            okno.Close();
+            ParProg.OdczytStart();
+            okno = new mdiMenu();
+            Assert.Equal(new System.Drawing.Rectangle(30, 40, 1100, 800), okno.Bounds);
+            Assert.True(ParProg.TrybAdmin);
+        }
+
+        [Fact]
+        public void NarzedziaIPomocOtwierajaSwojeOkna()
+        {
+            mdiMenu okno = OknoGlowne.Otworz(baza);
+            List<string> okna = new List<string>();
+            foreach (string menu in new[] { "mnuNarzedziaParProg", "mnuNarzedziaParBazy", "mnuNarzedziaBazy", "mnuNarzedziaArchiwizator", "menuPomocProgram" })
+                Okna.Odpowiadaj(() => Okna.Wywolaj(okno, menu + "_Click"), f => { okna.Add(f.Name); f.DialogResult = DialogResult.Cancel; });
+            Assert.Equal(new[] { "dlgParProg", "dlgParBaza", "dlgLista", "dlgArchiw", "frmAbout" }, okna);
+
+            // Admin mode opened the help panel in the tray at login (Pomoc > Spis treści does the same).
+            Panel tacka = Okna.Pole<Panel>(okno, "panWczytaj");
+            Assert.True(tacka.Visible);
+            Assert.Equal("pomoc", tacka.Controls.Cast<Control>().Single().Tag);
+
+            // The manual and the question go to the desktop's viewer and mail client; where there
+            // is none, the message names what was to be opened.
+            foreach (string t in Okna.Odpowiadaj(() => Okna.Wywolaj(okno, "menuPomocPodrecznik_Click")))
+                Assert.Contains("DMSArchiwAdmin.pdf", t);
+            foreach (string t in Okna.Odpowiadaj(() => Okna.Wywolaj(okno, "menuPomocPytanie_Click")))
+                Assert.Contains("mailto:support@helpdesk.example?subject=Pytanie", t);
+            okno.Close();
+        }
+
+        [Fact]
+        public void AktualizacjaZSerweraPobranaIRozpakowana()
+        {
+            TcpListener wolny = new TcpListener(IPAddress.Loopback, 0);
+            wolny.Start();
+            int port = ((IPEndPoint)wolny.LocalEndpoint).Port;
+            wolny.Stop();
+            string stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs");
+            Process serwer = Process.Start(new ProcessStartInfo("python3", Path.Combine(stubs, "aktualizacje", "serwer.py") + " " + port) { UseShellExecute = false });
+            try
+            {
+                System.Threading.Thread.Sleep(1000);
+                mdiMenu okno = OknoGlowne.Otworz(baza);
+                string folder = ParProg.FolderTemp + "Aktualizacja";
+                if (Directory.Exists(folder)) Directory.Delete(folder, true);
+                ParProg.SerwerAktualizacji = "http://localhost:" + port;
+                var teksty = Okna.Odpowiadaj(() => okno.Aktualizacja(), DialogResult.Yes, DialogResult.OK);
+                Assert.StartsWith("Aktualizacja programu: DMSArchiw 1.0.1.0", teksty[0]);
+                Assert.Contains("DMSArchiw 1.0.1.0", File.ReadAllText(Path.Combine(folder, "czytaj.txt")));
+                okno.Close();
+            }
+            finally
+            {
+                serwer.Kill();
+                ParProg.SerwerAktualizacji = "";
+            }
+        }
+    }
+}
