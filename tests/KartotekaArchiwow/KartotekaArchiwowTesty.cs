@@ -75,6 +75,18 @@ namespace DMSArchiw.Tests
             kolumna.SelectedIndex = 0;
             Assert.Equal(3, k.Lista.Rows.Count);
 
+            // "(brak)" makes the button "Definiuj...": a condition from the filter dialog comes back to this form
+            Okna.Wywolaj(kar, "butfiltr_Click");
+            dlgFiltr d = Application.OpenForms.OfType<dlgFiltr>().Single();
+            ComboBox pole = Okna.Pole<ComboBox>(d, "cmbkolumna");
+            pole.SelectedIndex = pole.FindStringExact(k.Lista.Columns["dok_nazwa"].HeaderText);
+            Okna.Pole<TextBox>(d, "txtwartosc").Text = "umowa najmu";
+            Okna.Wywolaj(d, "butDodaj_Click");
+            Okna.Wywolaj(d, "butZastosuj_Click");
+            Assert.Equal("#tymczasowy|Umowa najmu", kolumna.Text + "|" + string.Join(",", k.Tytuly()));
+            d.Close();
+            kolumna.SelectedIndex = 0;
+
             // a header click sorts by its column, a second one the other way
             DataGridViewCellMouseEventArgs naglowek = new DataGridViewCellMouseEventArgs(k.Lista.Columns["dok_nazwa"].Index, -1, 0, 0,
                 new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
@@ -305,8 +317,13 @@ namespace DMSArchiw.Tests
             k.Wybierz("Alfa");
             Assert.Empty(Okna.Odpowiadaj(() => Okna.Wywolaj(kar, "mnuFORMSWydrukDok_Click")));
             Assert.Equal("dokument", ((panWydruk)boczny.Controls["panWydruk"]).RapRodzaj);
+            Assert.Contains("Alfa", RaportyTesty.Pdf((panWydruk)boczny.Controls["panWydruk"]));
             Assert.Empty(Okna.Odpowiadaj(() => Okna.Wywolaj(kar, "mnuFORMSWydrukKar_Click")));
             Assert.Equal("kartoteka", ((panWydruk)boczny.Controls["panWydruk"]).RapRodzaj);
+            // Kartoteka > Drukuj in the main window prints the active register form's list.
+            Assert.Empty(Okna.Odpowiadaj(() => Okna.Wywolaj(k.Mdi, "mnuKartotekaDrukuj_Click")));
+            string lista = RaportyTesty.Pdf((panWydruk)boczny.Controls["panWydruk"]);
+            Assert.True(lista.Contains("Alfa") && lista.Contains("Beta") && lista.Contains("Gamma"), lista);
             Okna.Wywolaj(kar, "butKarEdycja_Click");
             k.Pole<TabControl>("tabFORMS").SelectedIndex = 1;
             k.Pole<ListView>("lstPliki").Items[0].Selected = true;

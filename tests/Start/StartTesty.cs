@@ -122,6 +122,42 @@ namespace DMSArchiw.Tests
         }
 
         [Fact]
+        public void NowyStatusUzytkownikaPrzezZmianeNazwy()
+        {
+            mdiMenu okno = OknoGlowne.Otworz(baza);
+            Okna.Wywolaj(okno, "mnuWidokTrybUser_Click");
+            TreeNode status = Wezel(okno, "Administrator (ja)").Nodes.Add("(status)");
+            status.Tag = "rdm_0";
+            Okna.Pole<TreeView>(okno, "treeMenu").LabelEdit = true;
+            status.BeginEdit();
+            Etykieta(okno, status, "Do podpisu");
+            Assert.Equal("1", FunBaza.ExecuteSelectStr("SELECT kolejnosc FROM slo_dokumenty_statusy WHERE nazwa = 'Do podpisu' AND user_id = 1", ""));
+            okno.Close();
+        }
+
+        [Fact]
+        public void BazaPlikowRejestruUsuwanaTylkoNaZyczenie()
+        {
+            mdiMenu okno = OknoGlowne.Otworz(baza);
+            foreach (DialogResult odpowiedz in new[] { DialogResult.No, DialogResult.Yes })
+            {
+                int rej = Dane.Rejestr("Rejestr " + odpowiedz);
+                string plikow = "p" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".sdf";
+                Assert.True(FunBaza.BazaUtworz("sdf", BazaTestowa.Folder, plikow, "", "h"));
+                Assert.True(FunBaza.BazaStruktura("sdf", BazaTestowa.Folder, plikow, "", "h", ParProg.PlikRejestru));
+                FunBaza.ExecuteNonQuery("UPDATE arc_rejestry SET baza_nazwa = ?, baza_login = '', baza_haslo = ? WHERE rej_id = ?", plikow, FunHas.HasloKoduj("h", ""), rej);
+                FunBaza.ExecuteNonQueryEx("INSERT INTO arc_dokumenty_pliki_img (plik_id, nazwa) VALUES (1, 'skan.pdf')", FunBaza.UtworzParConStr("sdf", BazaTestowa.Folder, plikow, "", "h"));
+                okno.OdswiezTree();
+                PrawyKlik(okno, Wezel(okno, "Rejestr " + odpowiedz));
+                var pytania = Okna.Odpowiadaj(() => Okna.Wywolaj(okno, "MenuTreeItemUsun_Click"), DialogResult.Yes, odpowiedz);
+                Assert.StartsWith("Usuwanie rejestru: Rejestr posiada bazę plików", pytania[1]);
+                Assert.False(FunBaza.Exists("SELECT * FROM arc_rejestry WHERE rej_id = " + rej));
+                Assert.Equal(odpowiedz == DialogResult.No ? 1 : 0, FunBaza.BazaJest("sdf", BazaTestowa.Folder, plikow, "", "h"));
+            }
+            okno.Close();
+        }
+
+        [Fact]
         public void EdycjaDrzewaAdministratora()
         {
             mdiMenu okno = OknoGlowne.Otworz(baza);
@@ -135,6 +171,16 @@ namespace DMSArchiw.Tests
             PrawyKlik(okno, Wezel(okno, "Faktury"));
             Etykieta(okno, Wezel(okno, "Faktury"), "Faktury zakupu");
             Assert.Equal("Faktury zakupu", FunBaza.ExecuteSelectStr("SELECT nazwa FROM arc_rejestry WHERE rej_id = 1", ""));
+
+            // New user and unit entries the same way; a user gets a free login.
+            PrawyKlik(okno, Wezel(okno, "Użytkownicy"));
+            Okna.Wywolaj(okno, "MenuTreeItemNowy_Click");
+            Etykieta(okno, Okna.Pole<TreeView>(okno, "treeMenu").SelectedNode, "Ewa Lis");
+            Assert.Equal("uzytkownik1", FunBaza.ExecuteSelectStr("SELECT login FROM db_users WHERE nazwa = 'Ewa Lis'", ""));
+            PrawyKlik(okno, Wezel(okno, "Jednostki archiwalne"));
+            Okna.Wywolaj(okno, "MenuTreeItemNowy_Click");
+            Etykieta(okno, Okna.Pole<TreeView>(okno, "treeMenu").SelectedNode, "Teczka");
+            Assert.True(FunBaza.Exists("SELECT * FROM slo_dokumenty WHERE nazwa = 'Teczka'"));
 
             // Dragging the register onto the group moves it there.
             TreeView tree = Okna.Pole<TreeView>(okno, "treeMenu");
