@@ -54,13 +54,48 @@ namespace DMSArchiw.Tests
             Assert.True(tacka.Visible);
             Assert.Equal("pomoc", tacka.Controls.Cast<Control>().Single().Tag);
 
-            // The manual and the question go to the desktop's viewer and mail client; where there
-            // is none, the message names what was to be opened.
-            foreach (string t in Okna.Odpowiadaj(() => Okna.Wywolaj(okno, "menuPomocPodrecznik_Click")))
-                Assert.Contains("DMSArchiwAdmin.pdf", t);
+            // Help index and manual are looked for in Pomoc beside the running exe (here the test
+            // runner's, so the message names them), where the build puts them for DMSArchiw.exe;
+            // the question goes to the desktop's mail client.
+            foreach (string[] pomoc in new[] { new[] { "menuPomocIndeks", "DMSArchiwAdmin.chm" }, new[] { "menuPomocPodrecznik", "DMSArchiwAdmin.pdf" } })
+            {
+                Assert.Contains(pomoc[1], Okna.Odpowiadaj(() => Okna.Wywolaj(okno, pomoc[0] + "_Click")).Single());
+                Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Pomoc", pomoc[1])));
+            }
             foreach (string t in Okna.Odpowiadaj(() => Okna.Wywolaj(okno, "menuPomocPytanie_Click")))
                 Assert.Contains("mailto:support@helpdesk.example?subject=Pytanie", t);
             okno.Close();
+        }
+
+        [Fact]
+        public void MenuKartotekaIDrzewaDochodzaDoWyniku()
+        {
+            mdiMenu okno = OknoGlowne.Otworz(baza);
+            TreeView drzewo = Okna.Pole<TreeView>(okno, "treeMenu");
+            Dane.Rejestr("Umowy");
+            Okna.Wywolaj(okno, "menuTree2Odswiez_Click");
+            Assert.Equal("Umowy", drzewo.Nodes[0].Nodes[0].Text);
+
+            // The tree's look kept with [Tak] comes back after the tree is built again.
+            drzewo.Nodes[1].Collapse();
+            Okna.Odpowiadaj(() => Okna.Wywolaj(okno, "menuTree2Szerokosc_Click"), DialogResult.Yes);
+            Okna.Wywolaj(okno, "toolTreeTryb_Click");
+            Assert.Equal(2, drzewo.Nodes.Count);
+            Assert.False(drzewo.Nodes[1].IsExpanded);
+            Okna.Wywolaj(okno, "treeMenu_NodeMouseClick", okno, new TreeNodeMouseClickEventArgs(drzewo.Nodes[1], MouseButtons.Right, 1, 0, 0));
+            Okna.Wywolaj(okno, "mnuTreeUserRozwin_Click");
+            Assert.True(drzewo.Nodes[1].IsExpanded);
+
+            ParProg.ProgramWersja = "Premium";
+            Okna.Wywolaj(okno, "mnuTreeUserOdswiez_Click");
+            foreach (string widok in new[] { "Pola", "Pliki", "Obieg" })
+            {
+                Okna.Wywolaj(okno, "mnuKartotekaWid" + widok + "_Click");
+                Assert.Equal("karWIDOK", okno.ActiveMdiChild.Name);
+            }
+            ParProg.ProgramWersja = "";
+            Okna.Wywolaj(okno, "mnuKartotekaZamknij_Click");
+            Assert.True(okno.IsDisposed);
         }
 
         [Fact]
