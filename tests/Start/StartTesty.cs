@@ -60,6 +60,16 @@ namespace DMSArchiw.Tests
         }
 
         [Fact]
+        public void AktualizacjaStrukturyDodajeBrakujaceTabeleIKolumny()
+        {
+            FunBaza.ExecuteNonQuery("DROP TABLE db_filtry");
+            FunBaza.ExecuteNonQuery("ALTER TABLE db_users DROP COLUMN pokoj_nr");
+            Assert.True(FunBaza.AktualizacjaStruktury(new Form()));
+            Assert.True(FunBaza.ExecuteNonQuery("INSERT INTO db_filtry (widok, nazwa, komenda) VALUES ('Załączone pliki', 'x', '')"));
+            Assert.Equal("", FunBaza.ExecuteSelectStr("SELECT pokoj_nr FROM db_users WHERE user_id = 1", "?"));
+        }
+
+        [Fact]
         public void KluczAktywacjiOdrzucony()
         {
             mdiMenu okno = OknoGlowne.Otworz(baza);
