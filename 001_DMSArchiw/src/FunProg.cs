@@ -364,10 +364,11 @@ namespace DMSArchiw
             foreach (TreeNode tn in par_node.Nodes)
             {
                 txt = tn.Text;
-                // The old count " (n)" is cut off at the last "(" before the new one is added. A
-                // "(" at position 0 is not treated as a count.
+                // The old count " (n)" is cut off at the last "(" before the new one is added, so a
+                // name such as "Kowalski (ja)" keeps its own brackets. A "(" at position 0 is not
+                // treated as a count.
                 int p = txt.LastIndexOf("(");
-                if (p > 0) txt = txt.Substring(0, p).Trim();
+                if (p > 0 && int.TryParse(txt.Substring(p + 1).TrimEnd(')'), out _)) txt = txt.Substring(0, p).Trim();
                 opcja = FunProg.TreeMenuNodeTag(tn);
                 // Tags such as "ruw15" hold the user or group id from the fourth character on, so
                 // here the id is 15.

@@ -112,8 +112,9 @@ namespace DMSArchiw.Tests
             Okna.Wywolaj(okno, "mnuWidokTrybUser_Click");
             Assert.Equal(new[] { "Rejestry", "Użytkownicy" }, Korzenie(okno));
             Assert.Equal("Tryb użytkownika", Okna.Pole<ToolStripItem>(okno, "toolTreeTryb").Text);
+            // A saved archive refreshes the counts (karARDOK calls the same): the own node keeps its "(ja)".
             Dane.Archiwum(1, DateTime.Now, "");
-            okno.OdswiezTree();
+            FunProg.TreeMenuLiczbaDokumentowOdswiez(Okna.Pole<TreeView>(okno, "treeMenu"));
             Assert.Equal("Wprowadzone (1)", Wezel(okno, "Administrator (ja)").Nodes[0].Text);
 
             Okna.Wywolaj(okno, "TreeMenuToTopMenu", Okna.Pole<TreeView>(okno, "treeMenu"), Okna.Pole<ToolStripMenuItem>(okno, "mnuKartotekaRejestry"), Okna.Pole<ToolStripMenuItem>(okno, "mnuKartotekaUzytkownicy"));
