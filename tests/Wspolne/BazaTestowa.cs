@@ -18,6 +18,8 @@ namespace DMSArchiw.Tests
             // Windows a previous test left open are closed first.
             foreach (System.Windows.Forms.Form f in new System.Collections.Generic.List<System.Windows.Forms.Form>(System.Linq.Enumerable.Cast<System.Windows.Forms.Form>(System.Windows.Forms.Application.OpenForms)))
                 f.Dispose();
+            // The program's start (mdiMenu_Shown) makes the temporary folder; so do the tests.
+            SystemFunctions.UsunPlikiTmp();
             Assert.True(FunBaza.BazaUtworz("sdf", Folder, Nazwa, "", ""));
             Assert.True(FunBaza.BazaStruktura("sdf", Folder, Nazwa, "", "", ParProg.PlikBazy));
             Zaloguj();
