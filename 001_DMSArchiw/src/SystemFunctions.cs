@@ -219,10 +219,11 @@ namespace DMSArchiw
         }
 
         /// <summary>
-        /// Shows the help panel in the tray.
+        /// Shows the help panel in the tray; a tray that already holds it keeps it.
         /// </summary>
         public static void ZasobnikPomocOtworz(Panel zasobnik, Form parent)
         {
+            if (zasobnik.Controls.OfType<panPomoc>().Any()) return;
             ZasobnikWstaw(zasobnik, new panPomoc(zasobnik, parent), "pomoc");
         }
 

@@ -55,5 +55,31 @@ namespace DMSArchiw.Tests
             foreach (string plik in new[] { ParProg.PlikHelp, ParProg.PlikHelpAdm, ParProg.PlikPodrecznik, ParProg.PlikPodrecznikAdm })
                 Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Pomoc", plik)), plik);
         }
+
+        [Fact]
+        public void PonownyTrybAdministratoraNieBlokujeOkna()
+        {
+            BazaTestowa baza = new BazaTestowa();
+            int rej = RejestrTesty.NowyRejestr("Umowy");
+            mdiMenu menu = OknoGlowne.Otworz(baza);
+            try
+            {
+                // Each entry into admin mode opens the help tray again.
+                for (int i = 0; i < 2; i++)
+                {
+                    Okna.Wywolaj(menu, "mnuWidokTrybUser_Click");
+                    Okna.Wywolaj(menu, "mnuWidokTrybAdmin_Click");
+                }
+                Assert.Single(Okna.Pole<Panel>(menu, "panWczytaj").Controls.OfType<panPomoc>());
+                Form dialog = null;
+                MenuDrzewa.Wlasciwosci(menu, "rdx" + rej, f => { dialog = f; f.Close(); });
+                Assert.IsType<dlgWlasRejestr>(dialog);
+                Assert.True(menu.Enabled);
+            }
+            finally
+            {
+                menu.Dispose();
+            }
+        }
     }
 }
