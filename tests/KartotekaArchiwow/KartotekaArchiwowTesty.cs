@@ -148,6 +148,27 @@ namespace DMSArchiw.Tests
         }
 
         [Fact]
+        public void DataPolaWybranaWKalendarzuZapisana()
+        {
+            karARDOK kar = k.Otworz("rdx1");
+            // a window of the size the program starts with, so the field grid has room
+            k.Mdi.Size = new System.Drawing.Size(1200, 950);
+            kar.Size = new System.Drawing.Size(900, 700);
+            Okna.Wywolaj(kar, "butKarNowy_Click");
+            k.Pole<TextBox>("txtdok_nazwa").Text = "Teczka z datą";
+            DataGridView pola = k.Pole<DataGridView>("gridPola");
+            pola.CurrentCell = pola.Rows[3].Cells[2];
+            Assert.True(pola.BeginEdit(true));
+            DateTimePicker kalendarz = Assert.IsAssignableFrom<DateTimePicker>(pola.EditingControl);
+            Assert.Equal(DateTime.Today, kalendarz.Value.Date);
+            DateTime odbior = new DateTime(2024, 5, 6);
+            kalendarz.Value = odbior;
+            Assert.True(pola.EndEdit());
+            Assert.Empty(Okna.Odpowiadaj(() => Okna.Wywolaj(kar, "butZapisz_Click")));
+            Assert.Equal(odbior, DateTime.Parse(k.Wartosc("SELECT wartosc FROM arc_dokumenty_pola WHERE lp = 4")));
+        }
+
+        [Fact]
         public void EdycjaZastosujIZamykanieZeZmianami()
         {
             Kartoteka.Archiwum(1, 2, 1, "Stary tytuł", 2);
