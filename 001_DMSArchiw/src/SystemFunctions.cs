@@ -81,7 +81,8 @@ namespace DMSArchiw
         {
             if (FunReg.ProgSubKeyRead(nazwa, "Ustaw", "0") != "1") return;
             int szerokosc = Convert.ToInt32(FunReg.ProgSubKeyRead(nazwa, "Szerokosc", "0"));
-            if (szerokosc > 0) tv.Width = szerokosc;
+            // The tree fills its panel, so the width is the panel's.
+            if (szerokosc > 0) tv.Parent.Width = szerokosc;
             List<string> lista = new List<string>(FunReg.ProgSubKeyRead(nazwa, "Wezly", "").Split('\n'));
             WygladWezlow(tv.Nodes, lista);
             string start = FunReg.ProgSubKeyRead(nazwa, "Start", "");

@@ -1058,7 +1058,7 @@ namespace DMSArchiw
 			string odczyt = FunReg.ProgSubKeyRead("Menu użytkownika", "Szerokosc", "190");
 			// The stored width must parse as an integer. Zero or less keeps the designer width.
 			ParProg.TreeMenuSzerokosc = Convert.ToInt32(odczyt);
-			if (ParProg.TreeMenuSzerokosc > 0) treeMenu.Width = ParProg.TreeMenuSzerokosc;
+			if (ParProg.TreeMenuSzerokosc > 0) panTree.Width = ParProg.TreeMenuSzerokosc;
 
 			// panele edycji
 			panPanel.Visible = false;

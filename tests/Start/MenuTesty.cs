@@ -41,6 +41,22 @@ namespace DMSArchiw.Tests
         }
 
         [Fact]
+        public void SzerokoscDrzewaWracaPoPrzebudowieIPrzyNastepnymStarcie()
+        {
+            mdiMenu okno = OknoGlowne.Otworz(baza);
+            // the user widens the tree with the splitter beside its panel, then keeps its look
+            Okna.Pole<Panel>(okno, "panTree").Width = 300;
+            Okna.Odpowiadaj(() => Okna.Wywolaj(okno, "menuTree2Szerokosc_Click"), DialogResult.Yes);
+            Okna.Pole<Panel>(okno, "panTree").Width = 200;
+            Okna.Wywolaj(okno, "toolTreeTryb_Click");
+            Assert.Equal(300, Okna.Pole<TreeView>(okno, "treeMenu").Width);
+            okno.Close();
+            okno = OknoGlowne.Otworz(baza);
+            Assert.Equal(300, Okna.Pole<TreeView>(okno, "treeMenu").Width);
+            okno.Close();
+        }
+
+        [Fact]
         public void NarzedziaIPomocOtwierajaSwojeOkna()
         {
             mdiMenu okno = OknoGlowne.Otworz(baza);
