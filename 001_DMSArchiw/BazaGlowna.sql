@@ -19,4 +19,3 @@ INSERT INTO db_users (user_id, nazwa, login, haslo, symbol, grupa_id, admin) VAL
 INSERT INTO db_users_dostep (user_id, tablica, dostep, uprawnienia) VALUES (1, 'arc_rejestry', 'wszystkie', '');
 INSERT INTO db_users_dostep (user_id, tablica, dostep, uprawnienia) VALUES (1, 'arc_rejestry_wpr', 'wszystkie', '');
 INSERT INTO db_users_dostep (user_id, tablica, dostep, uprawnienia) VALUES (1, 'db_users', 'wszystkie', '');
-INSERT INTO db_parametry (nazwa, wartosc) VALUES ('WersjaStruktury', '1');

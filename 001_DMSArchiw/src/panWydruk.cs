@@ -29,11 +29,9 @@ namespace DMSArchiw
         private ToolStripButton butPdf;
         private ToolStripButton butZapamietaj;
         private ToolStripSeparator sepWydruk;
-        private ToolStripButton butOdswiez;
         private ToolStripButton butPoprzednia;
         private ToolStripLabel lblStrona;
         private ToolStripButton butNastepna;
-        private ToolStripButton butPowieksz;
         private PrintPreviewControl podglad;
         private Label lblPodglad;
         private PrintDocument dokument;
@@ -46,7 +44,6 @@ namespace DMSArchiw
         private string akt_komenda = "";
         private string akt_opis = "";
         private object[] akt_wartosci = new object[0];
-        private string akt_plikpdf = "";
         private int akt_strona;
         private int strony;
         private bool blok_odswiez;
@@ -95,11 +92,9 @@ namespace DMSArchiw
             this.butPdf = new ToolStripButton();
             this.butZapamietaj = new ToolStripButton();
             this.sepWydruk = new ToolStripSeparator();
-            this.butOdswiez = new ToolStripButton();
             this.butPoprzednia = new ToolStripButton();
             this.lblStrona = new ToolStripLabel();
             this.butNastepna = new ToolStripButton();
-            this.butPowieksz = new ToolStripButton();
             this.podglad = new PrintPreviewControl();
             this.lblPodglad = new Label();
             this.dokument = new PrintDocument();
@@ -144,7 +139,7 @@ namespace DMSArchiw
             // One toolbar on top: Mono does not draw the vertical text of a side toolbar.
             this.toolWydruk.GripStyle = ToolStripGripStyle.Hidden;
             this.toolWydruk.Items.AddRange(new ToolStripItem[] { this.butZamknij, this.butDrukuj, this.butPdf, this.butZapamietaj, this.sepWydruk,
-                this.butOdswiez, this.butPoprzednia, this.lblStrona, this.butNastepna, this.butPowieksz });
+                this.butPoprzednia, this.lblStrona, this.butNastepna });
             this.toolWydruk.Name = "toolWydruk";
             this.toolWydruk.Padding = new Padding(2, 1, 1, 1);
             this.toolWydruk.TabIndex = 0;
@@ -170,11 +165,6 @@ namespace DMSArchiw
             this.butZapamietaj.ToolTipText = "Zapamiętaj szablon raportu";
             this.butZapamietaj.Click += new EventHandler(this.butZapamietaj_Click);
             this.sepWydruk.Name = "sepWydruk";
-            this.butOdswiez.Image = DMSArchiw.Properties.Resources.odswiez;
-            this.butOdswiez.ImageTransparentColor = Color.Magenta;
-            this.butOdswiez.Name = "butOdswiez";
-            this.butOdswiez.Text = "Odśwież";
-            this.butOdswiez.Click += new EventHandler(this.butOdswiez_Click);
             this.butPoprzednia.Image = DMSArchiw.Properties.Resources.wstecz;
             this.butPoprzednia.ImageTransparentColor = Color.Magenta;
             this.butPoprzednia.Name = "butPoprzednia";
@@ -187,13 +177,6 @@ namespace DMSArchiw
             this.butNastepna.Name = "butNastepna";
             this.butNastepna.ToolTipText = "Następna strona";
             this.butNastepna.Click += new EventHandler(this.butNastepna_Click);
-            this.butPowieksz.CheckOnClick = true;
-            this.butPowieksz.Image = DMSArchiw.Properties.Resources.szukaj;
-            this.butPowieksz.ImageTransparentColor = Color.Magenta;
-            this.butPowieksz.Name = "butPowieksz";
-            this.butPowieksz.Text = "100%";
-            this.butPowieksz.ToolTipText = "Cała strona / rozmiar rzeczywisty";
-            this.butPowieksz.Click += new EventHandler(this.butPowieksz_Click);
 
             this.podglad.AutoZoom = true;
             this.podglad.Dock = DockStyle.Fill;
@@ -384,11 +367,6 @@ namespace DMSArchiw
                 Odswiez();
         }
 
-        private void butOdswiez_Click(object sender, EventArgs e)
-        {
-            Odswiez();
-        }
-
         private void butPoprzednia_Click(object sender, EventArgs e)
         {
             if (podglad.StartPage > 0)
@@ -401,13 +379,6 @@ namespace DMSArchiw
             if (podglad.StartPage < strony - 1)
                 podglad.StartPage = podglad.StartPage + 1;
             UstawStrone();
-        }
-
-        private void butPowieksz_Click(object sender, EventArgs e)
-        {
-            podglad.AutoZoom = !butPowieksz.Checked;
-            if (butPowieksz.Checked)
-                podglad.Zoom = 1.0;
         }
 
         private void butDrukuj_Click(object sender, EventArgs e)
@@ -444,7 +415,6 @@ namespace DMSArchiw
                 Cursor.Current = Cursors.WaitCursor;
                 Directory.CreateDirectory(ParProg.FolderTemp);
                 ZapiszPdf(plik);
-                akt_plikpdf = plik;
                 Cursor.Current = Cursors.Default;
             }
             catch (Exception ex)

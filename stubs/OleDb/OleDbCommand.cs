@@ -9,27 +9,10 @@ namespace System.Data.OleDb
     {
         private readonly OleDbParameterCollection parametry = new OleDbParameterCollection();
 
-        public OleDbCommand()
-        {
-            CommandText = "";
-        }
-
-        public OleDbCommand(string cmdText)
-        {
-            CommandText = cmdText;
-        }
-
         public OleDbCommand(string cmdText, OleDbConnection connection)
         {
             CommandText = cmdText;
             Connection = connection;
-        }
-
-        public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction)
-        {
-            CommandText = cmdText;
-            Connection = connection;
-            Transaction = transaction;
         }
 
         public string CommandText { get; set; }

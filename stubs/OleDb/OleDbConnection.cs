@@ -13,11 +13,6 @@ namespace System.Data.OleDb
         private string pgConStr;
         internal OleDbTransaction Transakcja;
 
-        public OleDbConnection()
-        {
-            ConnectionString = "";
-        }
-
         public OleDbConnection(string connectionString)
         {
             ConnectionString = connectionString;

@@ -32,15 +32,6 @@ namespace System.Data.OleDb
             }
         }
 
-        /// <summary>
-        /// Fills the DataSet's table "Table", adding it when missing.
-        /// </summary>
-        public int Fill(DataSet dataSet)
-        {
-            DataTable tabela = dataSet.Tables.Contains("Table") ? dataSet.Tables["Table"] : dataSet.Tables.Add("Table");
-            return Fill(tabela);
-        }
-
         public void Dispose()
         {
         }

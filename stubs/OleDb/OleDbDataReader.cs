@@ -76,34 +76,9 @@ namespace System.Data.OleDb
             return i;
         }
 
-        public object GetValue(int i)
-        {
-            return Wiersz[i];
-        }
-
         public bool IsDBNull(int i)
         {
             return Wiersz[i] is DBNull;
-        }
-
-        public string GetString(int i)
-        {
-            return (string)Wiersz[i];
-        }
-
-        public int GetInt32(int i)
-        {
-            return (int)Wiersz[i];
-        }
-
-        public long GetInt64(int i)
-        {
-            return (long)Wiersz[i];
-        }
-
-        public bool GetBoolean(int i)
-        {
-            return (bool)Wiersz[i];
         }
 
         public DateTime GetDateTime(int i)

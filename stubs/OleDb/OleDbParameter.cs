@@ -12,23 +12,15 @@ namespace System.Data.OleDb
     {
         private OleDbType? typ;
 
-        public OleDbParameter()
-        {
-        }
-
         public OleDbParameter(string name, OleDbType dataType)
         {
-            ParameterName = name;
             typ = dataType;
         }
 
         public OleDbParameter(string name, object value)
         {
-            ParameterName = name;
             Value = value;
         }
-
-        public string ParameterName { get; set; }
 
         public object Value { get; set; }
 
@@ -69,18 +61,14 @@ namespace System.Data.OleDb
         {
             switch (t)
             {
-                case OleDbType.Binary:
                 case OleDbType.VarBinary:
                 case OleDbType.LongVarBinary: return NpgsqlDbType.Bytea;
                 case OleDbType.Integer: return NpgsqlDbType.Integer;
                 case OleDbType.BigInt: return NpgsqlDbType.Bigint;
                 case OleDbType.SmallInt: return NpgsqlDbType.Smallint;
                 case OleDbType.Boolean: return NpgsqlDbType.Boolean;
-                case OleDbType.Date:
-                case OleDbType.DBDate:
                 case OleDbType.DBTimeStamp: return NpgsqlDbType.Timestamp;
-                case OleDbType.Decimal:
-                case OleDbType.Numeric: return NpgsqlDbType.Numeric;
+                case OleDbType.Decimal: return NpgsqlDbType.Numeric;
                 case OleDbType.Double: return NpgsqlDbType.Double;
                 default: return NpgsqlDbType.Unknown;
             }

@@ -28,10 +28,5 @@ namespace System.Data.OleDb
         {
             return Add(new OleDbParameter(parameterName, value));
         }
-
-        public void Clear()
-        {
-            lista.Clear();
-        }
     }
 }

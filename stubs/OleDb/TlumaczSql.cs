@@ -4,9 +4,8 @@
 // "text + text", "boolean = integer" and the integer-to-boolean assignment cast, datepart(),
 // datediff() and the sys.databases / sys.database_files views.
 //
-// Rules (everywhere, outside string literals and comments):
+// Rules (everywhere, outside string literals):
 //   ?                        -> @p1, @p2, ... (filled in order by the command's parameters)
-//   N'...'                   -> '...'
 //   [name]                   -> "name" (lower case, as PostgreSQL folds plain names: SQL Server
 //                               names are case-insensitive; an alias or a database name below
 //                               keeps its case)
@@ -18,13 +17,12 @@
 //                               CAST(statement_timestamp() AS timestamp(3)), the server's time
 //   NCHAR(n)                 -> chr(n)
 //   COUNT(...)               -> CAST(COUNT(...) AS integer)   (SQL Server's count is int)
-//   COLLATE <name>           -> removed
 //   1And                     -> 1 And (a number run into a word)
 //   SELECT x AS Nazwa        -> SELECT x AS "Nazwa" (outer select list: the alias keeps its
 //                               case; ORDER BY Nazwa then names the quoted alias)
 //   CREATE TABLE / ALTER TABLE: nvarchar(n), nchar(n) -> citext CHECK (char_length(col) <= n),
-//                               nvarchar(max), ntext -> citext, datetime -> timestamp(3),
-//                               image -> bytea, bit -> boolean (int and bigint stay)
+//                               datetime -> timestamp(3), image -> bytea, bit -> boolean
+//                               (int and bigint stay)
 //   CREATE DATABASE [x] ...  -> CREATE DATABASE "x" (the name keeps its case)
 //   DROP DATABASE [x]        -> DROP DATABASE "x" WITH (FORCE)
 //   DBCC SHRINKDATABASE(...) -> VACUUM FULL
@@ -45,7 +43,7 @@ namespace System.Data.OleDb
             public Token(Rodzaj r, string t) { R = r; T = t; }
         }
 
-        private static readonly string[] TypySql = { "NVARCHAR", "NCHAR", "NTEXT", "DATETIME", "IMAGE", "BIT" };
+        private static readonly string[] TypySql = { "NVARCHAR", "NCHAR", "DATETIME", "IMAGE", "BIT" };
 
         private static readonly string[] PoNazwieKolumny = { "TABLE", "ADD", "COLUMN", "CONSTRAINT", "DEFAULT", "NULL", "NOT" };
 
@@ -123,7 +121,7 @@ namespace System.Data.OleDb
                 {
                     int czesc = Nast(t, n);
                     if (czesc >= 0 && t[czesc].R == Rodzaj.Slowo)
-                        wy[czesc] = "'" + CzescDaty(t[czesc].T) + "'";
+                        wy[czesc] = "'" + t[czesc].T.ToLowerInvariant() + "'";
                     wy[i] = u.ToLowerInvariant();
                 }
                 else if (u == "GETDATE" && nawiasDalej && Nast(t, n) >= 0 && t[Nast(t, n)].T == ")")
@@ -143,12 +141,6 @@ namespace System.Data.OleDb
                         wy[k] = ") AS integer)";
                     }
                 }
-                else if (u == "COLLATE" && n >= 0)
-                {
-                    wy[i] = "";
-                    wy[n] = "";
-                    i = n;
-                }
             }
             // "grupa_id = 1And ..." (FunProg.cs:89 appends "And ..." to a number): SQL Server
             // reads 1 And, PostgreSQL 15 rejects "trailing junk after numeric literal".
@@ -164,17 +156,10 @@ namespace System.Data.OleDb
             {
                 case "NVARCHAR":
                 case "NCHAR":
-                    wy[i] = "citext";
-                    int n = Nast(t, i);
-                    if (n < 0 || t[n].T != "(") return;
-                    int k = Zamkniecie(t, n);
-                    if (k < 0) return;
-                    int dl = Nast(t, n);
-                    if (t[dl].R == Rodzaj.Liczba)
-                        wy[i] = "citext CHECK (char_length(" + kolumna + ") <= " + t[dl].T + ")";
+                    int n = Nast(t, i), k = Zamkniecie(t, n);
+                    wy[i] = "citext CHECK (char_length(" + kolumna + ") <= " + t[Nast(t, n)].T + ")";
                     for (int j = n; j <= k; j++) wy[j] = "";
                     break;
-                case "NTEXT": wy[i] = "citext"; break;
                 case "DATETIME": wy[i] = "timestamp(3)"; break;
                 case "IMAGE": wy[i] = "bytea"; break;
                 case "BIT": wy[i] = "boolean"; break;
@@ -185,17 +170,6 @@ namespace System.Data.OleDb
         {
             if (t[p].R == Rodzaj.Nawias || t[p].R == Rodzaj.Nazwa) return true;
             return t[p].R == Rodzaj.Slowo && Array.IndexOf(PoNazwieKolumny, t[p].T.ToUpperInvariant()) < 0;
-        }
-
-        private static string CzescDaty(string s)
-        {
-            switch (s.ToLowerInvariant())
-            {
-                case "yy": case "yyyy": return "year";
-                case "mm": case "m": return "month";
-                case "dd": case "d": return "day";
-                default: return s.ToLowerInvariant();
-            }
         }
 
         internal static string Cytuj(string nazwa)
@@ -243,27 +217,14 @@ namespace System.Data.OleDb
             while (i < s.Length)
             {
                 char c = s[i];
-                char d = i + 1 < s.Length ? s[i + 1] : '\0';
                 int p = i;
                 if (char.IsWhiteSpace(c))
                 {
                     while (i < s.Length && char.IsWhiteSpace(s[i])) i++;
                     t.Add(new Token(Rodzaj.Odstep, s.Substring(p, i - p)));
                 }
-                else if (c == '-' && d == '-')
+                else if (c == '\'')
                 {
-                    while (i < s.Length && s[i] != '\n') i++;
-                    t.Add(new Token(Rodzaj.Odstep, s.Substring(p, i - p)));
-                }
-                else if (c == '/' && d == '*')
-                {
-                    int k = s.IndexOf("*/", i + 2, StringComparison.Ordinal);
-                    i = k < 0 ? s.Length : k + 2;
-                    t.Add(new Token(Rodzaj.Odstep, s.Substring(p, i - p)));
-                }
-                else if (c == '\'' || ((c == 'N' || c == 'n') && d == '\''))
-                {
-                    if (c != '\'') p = ++i;
                     i = Koniec(s, i, '\'');
                     t.Add(new Token(Rodzaj.Tekst, s.Substring(p, i - p)));
                 }

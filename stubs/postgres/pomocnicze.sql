@@ -5,7 +5,7 @@
 
 SET client_min_messages = warning;
 
--- nvarchar, nchar and ntext columns become citext: SQL Server compares text case-insensitively.
+-- nvarchar and nchar columns become citext: SQL Server compares text case-insensitively.
 CREATE EXTENSION IF NOT EXISTS citext;
 
 -- '+' between strings. textcat is strict, so NULL + 'x' is NULL, as in SQL Server.

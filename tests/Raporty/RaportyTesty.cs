@@ -56,7 +56,7 @@ namespace DMSArchiw.Tests
         internal static string Pdf(panWydruk druk)
         {
             Okna.Odpowiadaj(() => Okna.Wywolaj(druk, "butPdf_Click"));
-            string plik = Okna.Pole<string>(druk, "akt_plikpdf");
+            string plik = new DirectoryInfo(ParProg.FolderTemp).GetFiles("*.pdf").OrderBy(f => f.LastWriteTimeUtc).Last().FullName;
             Assert.True(File.Exists(plik));
             Process p = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + plik + "\" -") { RedirectStandardOutput = true, UseShellExecute = false });
             string tekst = p.StandardOutput.ReadToEnd();
