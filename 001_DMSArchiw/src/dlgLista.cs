@@ -394,6 +394,7 @@ namespace DMSArchiw
 				}
 				if (lstPolaczenia.SelectedItems.Count == 0)
 				{
+					blok_odswiez = false;
 					lstPolaczenia.Items[0].Selected = true;
 				}
 			}
@@ -742,7 +743,8 @@ namespace DMSArchiw
 		private void butZastosuj_Click(object sender, System.EventArgs e)
 		{
 			CmbItmStr cmbitm = (CmbItmStr)cmbRodzaj.SelectedItem;
-			if (FunReg.BaseKeySaveLogin(lstPolaczenia.SelectedItems[0].Text, cmbitm.Value, txtBazaLokalizacja.Text, txtBazaNazwa.Text, txtBazaLogin.Text, txtBazaHaslo.Text))
+			// With no connection selected (e.g. after deleting one) there is nothing to save to.
+			if (lstPolaczenia.SelectedItems.Count > 0 && FunReg.BaseKeySaveLogin(lstPolaczenia.SelectedItems[0].Text, cmbitm.Value, txtBazaLokalizacja.Text, txtBazaNazwa.Text, txtBazaLogin.Text, txtBazaHaslo.Text))
 			{
 				butBazaUtworz.Enabled = false;
 				cmbRodzaj.Enabled = false;
@@ -755,14 +757,16 @@ namespace DMSArchiw
 		private void butOK_Click(object sender, System.EventArgs e)
 		{
 			DialogResult = DialogResult.OK;
-			// An enabled Apply means unsaved edits, so they are saved before closing.
-			if (butZastosuj.Enabled)
+			// An enabled Apply means unsaved edits, so they are saved before closing; a failed
+			// save keeps the dialog open.
+			if (butZastosuj.Enabled && lstPolaczenia.SelectedItems.Count > 0)
 			{
 				CmbItmStr cmbitm = (CmbItmStr)cmbRodzaj.SelectedItem;
 				if (FunReg.BaseKeySaveLogin(lstPolaczenia.SelectedItems[0].Text, cmbitm.Value, txtBazaLokalizacja.Text, txtBazaNazwa.Text, txtBazaLogin.Text, txtBazaHaslo.Text))
 				{
 					this.Close();
-				};
+				}
+				else DialogResult = DialogResult.None;
 			}
 			else
 			{

@@ -450,9 +450,10 @@ namespace DMSArchiw
 			}
 			lstWprowadzanie.SelectedItems[0].SubItems[1].Text = "Tylko własne";
 			cbWprowWlasne.Checked = true;
+			cbWprowObce.Checked = false;
 			foreach( ListViewItem elem in lstWprowadzanie.Items )
 			{
-				if(elem.SubItems[1].Text == "(brak)")
+				if(elem.SubItems[1].Text != "Tylko własne")
 				{
 					cbWprowWlasne.Checked = false;
 				}
@@ -467,9 +468,10 @@ namespace DMSArchiw
 			}
 			lstWprowadzanie.SelectedItems[0].SubItems[1].Text = "Tylko obce";
 			cbWprowObce.Checked = true;
+			cbWprowWlasne.Checked = false;
 			foreach( ListViewItem elem in lstWprowadzanie.Items )
 			{
-				if(elem.SubItems[1].Text == "(brak)")
+				if(elem.SubItems[1].Text != "Tylko obce")
 				{
 					cbWprowObce.Checked = false;
 				}
@@ -625,6 +627,27 @@ namespace DMSArchiw
 				return false;
 			}
 
+			/* the password is checked before anything is written, as it is coded with the new login */
+			if ( akt_zmiana_hasla )
+			{
+				if( txthaslo.Text != txthaslo2.Text )
+				{
+					Cursor.Current = Cursors.Default;
+					MessageBox.Show(this, "Błędne hasło. Wprowadź dwukrotnie takie samo hasło.", "Błąd wprowadzania hasła", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					txthaslo.Focus();
+					return false;
+				}
+				if( txthaslo.Text.Length == 0)
+				{
+					Cursor.Current = Cursors.Default;
+					if ( MessageBox.Show(this, "Nie wprowadzono hasła użytkownika. Usunięcie hasła da możliwość logowania do programu wszystkim użytkownikom mającym dostęp do programu oraz uniemożliwi identyfikację użytkownika wprowadzającego dane. Chcesz usunąć hasło użytkownika (operacja niezalecana)?", "Usunięcie hasła", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) == DialogResult.No)
+					{
+						txthaslo.Focus();
+						return false;
+					}
+				}
+			}
+
 			Cursor.Current = Cursors.WaitCursor;
 
 			/* dane ogólne użytkownika */
@@ -644,23 +667,6 @@ namespace DMSArchiw
 
 			if ( akt_zmiana_hasla )
 			{
-
-				if( txthaslo.Text != txthaslo2.Text )
-				{
-					Cursor.Current = Cursors.Default;
-					MessageBox.Show(this, "Błędne hasło. Wprowadź dwukrotnie takie samo hasło.", "Błąd wprowadzania hasła", MessageBoxButtons.OK, MessageBoxIcon.Error);
-					txthaslo.Focus();
-					return false;
-				}
-				if( txthaslo.Text.Length == 0)
-				{
-					Cursor.Current = Cursors.Default;
-					if ( MessageBox.Show(this, "Nie wprowadzono hasła użytkownika. Usunięcie hasła da możliwość logowania do programu wszystkim użytkownikom mającym dostęp do programu oraz uniemożliwi identyfikację użytkownika wprowadzającego dane. Chcesz usunąć hasło użytkownika (operacja niezalecana)?", "Usunięcie hasła", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) == DialogResult.No)
-					{
-						txthaslo.Focus();
-						return false;
-					}
-				}
 				string zakodowaneHaslo = FunHas.HasloKoduj(txthaslo.Text, txtlogin.Text);
 				zapytanie = @"UPDATE db_users SET haslo = '" + DoSql(zakodowaneHaslo) + "' WHERE user_id = " + par_idoso.ToString();
 				if(! FunBaza.ExecuteNonQuery( zapytanie ))

@@ -47,6 +47,9 @@ namespace DMSArchiw {
             if (disposing && components != null) {
                 components.Dispose();
             }
+            if (disposing) {
+                timer.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -143,7 +146,8 @@ namespace DMSArchiw {
 
             //Timer
             timer.Tick += timer_Tick;
-            // Ticks every 10 ms from construction on and drives only the display.
+            // Ticks every 10 ms from construction until the dialog is disposed and drives only the
+            // display.
             timer.Interval = 10;
             timer.Enabled = true;
             timer.Start();
@@ -184,10 +188,11 @@ namespace DMSArchiw {
             //przepisanie parametrów
             lst = new ListView();
             foreach (ListViewItem itm in par_lst.Items) {
-                // Only items with a pending action are copied. The copies have their Tag cleared,
-                // so the caller's list keeps its tags.
+                // Only items with a pending action are copied. Each copy keeps the item's 1-based
+                // position in the caller's list as its Name, the line number it is saved with.
                 if (itm.Tag.ToString() != "") {
                     var kopia = (ListViewItem)itm.Clone();
+                    kopia.Name = (itm.Index + 1).ToString();
                     // Mono's Clone leaves out the group and the sub-items' tags that ZapiszPlik reads.
                     kopia.Group = itm.Group;
                     kopia.SubItems[1].Tag = itm.SubItems[1].Tag;
@@ -228,9 +233,8 @@ namespace DMSArchiw {
 
             //inicjalizacja zmiennych
             var sql = "";
-            // This is the position within lst, which holds only changed items, so it is zero-based
-            // and skips unchanged files.
-            int rec_lp = itm.Index;
+            // The position in the caller's list, unchanged files included.
+            int rec_lp = Convert.ToInt32(itm.Name);
             var rec_nazwa = itm.Text;
             opis_pbar1 = "Plik: " + rec_nazwa;
             var rec_user_id = itm.SubItems[1].Tag.ToString();
@@ -413,6 +417,7 @@ namespace DMSArchiw {
                     if (!process) {
                         //blad zapisu mimo ze proces nie wstrzymany
                         worker.ReportProgress(-100);
+                        e.Cancel = true;
                         break;
                     }
                 }

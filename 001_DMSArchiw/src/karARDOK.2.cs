@@ -252,6 +252,8 @@ namespace DMSArchiw
                     //Dodaj wiersz
                     WierszPola(gridPola, par_arcid, lp, dp_nazwa, dp_typ, dp_lista, dp_wartosc, ditem_wymagane, par_edycja);
                 }
+                reader.Close();
+                reader.Dispose();
             }
         }
         private void WierszPola(DataGridView grid, long par_forid, int par_lp, string par_nazwa, string par_typ, string par_lista, string par_wartosc, string par_wymagane, bool par_edycja)
@@ -328,9 +330,9 @@ namespace DMSArchiw
                 DataGridViewCheckBoxCell cell = new DataGridViewCheckBoxCell();
                 grid.Rows[par_lp - 1].Cells[2] = cell;
                 grid.Rows[par_lp - 1].Cells[2].Value = false;
-                // A checkbox is used even in read-only mode. It is ticked when either the template
-                // text or the stored value is exactly "Tak".
-                if (par_lista == "Tak" | par_wartosc == "Tak")
+                // A checkbox is used even in read-only mode. It is ticked when the value is exactly
+                // "Tak": the stored one, or for a new archive the template text.
+                if (par_wartosc == "Tak")
                 {
                     grid.Rows[par_lp - 1].Cells[2].Value = true;
                 }
@@ -364,16 +366,15 @@ namespace DMSArchiw
             }
             else if (par_typ == "Waluta")
             {
-                // The cell type is decimal but a float is parsed and assigned, so the grid
-                // converts the value on display or edit.
+                // Amounts are parsed as decimal, so cents of large amounts are kept.
                 grid.Rows[par_lp - 1].Cells[2].ValueType = typeof(decimal);
                 grid.Rows[par_lp - 1].Cells[2].Style.Format = "###,###,##0.00";
-                lf = -1F;
+                decimal lw;
                 if (par_forid > 0)
                 {
-                    if (float.TryParse(par_wartosc, out lf))
+                    if (decimal.TryParse(par_wartosc, out lw))
                     {
-                        grid.Rows[par_lp - 1].Cells[2].Value = lf;
+                        grid.Rows[par_lp - 1].Cells[2].Value = lw;
                     }
                 }
                 else
@@ -381,10 +382,9 @@ namespace DMSArchiw
                     if (par_lista.Length > 0)
                     {
                         par_lista = par_lista.Replace(".", NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator);
-                        lf = -1F;
-                        if (float.TryParse(par_lista, out lf))
+                        if (decimal.TryParse(par_lista, out lw))
                         {
-                            grid.Rows[par_lp - 1].Cells[2].Value = lf;
+                            grid.Rows[par_lp - 1].Cells[2].Value = lw;
                         }
                     }
                 }

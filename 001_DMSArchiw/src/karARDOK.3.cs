@@ -453,14 +453,20 @@ private bool DokumentStatusZmien(long par_arcid, string par_status, int par_user
   catch (Exception exc)
   {
     // Any failure rolls back both the history row and the status change, so they are never written
-    // apart.
-    transakcja.Rollback();
+    // apart. A transaction that could not begin has nothing to roll back.
+    if (transakcja != null) transakcja.Rollback();
     SystemFunctions.ErrorHandler(exc, "Błąd zmiany statusu archiwum.", zapkomenda);
     zapisok = false;
   }
-  BazaZapis.Close();
-  BazaZapis.Dispose();
-  transakcja.Dispose();
+  finally
+  {
+    if (BazaZapis != null)
+    {
+      BazaZapis.Close();
+      BazaZapis.Dispose();
+    }
+    if (transakcja != null) transakcja.Dispose();
+  }
   return zapisok;
 }
 //---------------------------------------------------------------------------
@@ -528,8 +534,9 @@ private void mnuDostepUsun_Click(object sender, EventArgs e)
 //---------------------------------------------------------------------------
 private void gridObieg_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
 {
-  // Right-click selects the row under the pointer so the context menu acts on that row.
-  if (e.Button == System.Windows.Forms.MouseButtons.Right)
+  // Right-click selects the row under the pointer so the context menu acts on that row; the
+  // header row (-1) selects nothing.
+  if (e.Button == System.Windows.Forms.MouseButtons.Right && e.RowIndex >= 0)
   {
     gridObieg.ClearSelection();
     gridObieg.Rows[e.RowIndex].Selected = true;

@@ -563,6 +563,7 @@ namespace DMSArchiw
 
         private void butKarEdycja_Click(object sender, EventArgs e)
         {
+            if (gridARDOK.SelectedRows.Count == 0) return;
             if (!DokumentMoznaZamknac()) return; 
             PanelZamknij("wydruk");
             this.Update();

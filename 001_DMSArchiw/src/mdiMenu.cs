@@ -1645,6 +1645,9 @@ namespace DMSArchiw
 						bool ctrlDown = (ModifierKeys == Keys.Control);
 
 						akt_treemenu_tag = node.Tag.ToString();
+						// A register form the user closed is disposed but still referenced, as
+						// the view form below may be; it is built anew.
+						if (form_dok != null && form_dok.IsDisposed) form_dok = null;
 						if (form_dok == null)
 						{
 							// The parent window is locked while the child is created and

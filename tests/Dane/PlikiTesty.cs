@@ -18,12 +18,16 @@ namespace DMSArchiw.Tests
                 return sr.ReadToEnd();
         }
 
-        private static bool Zapisz(ListView lista, long arc, int rej, string bazaNazwa, string haslo)
+        private static bool Zapisz(ListView lista, long arc, int rej, string bazaNazwa, string haslo, int bledy = 0)
         {
             bool wynik = false;
             Form okno = new Form();
-            // The progress window closes itself when the worker is done.
-            Assert.Empty(Okna.Odpowiadaj(() => wynik = new dlgZapiszPliki().ZapiszPliki(okno, lista, arc, rej, 0, bazaNazwa, "", haslo), f => { }));
+            dlgZapiszPliki dlg = new dlgZapiszPliki();
+            // The progress window closes itself when the worker is done; a failed file is reported.
+            Assert.Equal(bledy, Okna.Odpowiadaj(() => wynik = dlg.ZapiszPliki(okno, lista, arc, rej, 0, bazaNazwa, "", haslo), f => { }).Count);
+            // Disposed, as karARDOK disposes it, the dialog stops its timer.
+            dlg.Dispose();
+            Assert.False(Okna.Pole<Timer>(dlg, "timer").Enabled);
             return wynik;
         }
 
@@ -39,6 +43,18 @@ namespace DMSArchiw.Tests
             long umowa = FunBaza.ExecuteSelectInt("SELECT plik_id FROM arc_dokumenty_pliki WHERE nazwa = 'umowa.txt' AND arc_id = " + arc, 0);
             long aneks = FunBaza.ExecuteSelectInt("SELECT plik_id FROM arc_dokumenty_pliki WHERE nazwa = 'aneks.txt' AND grupa = 'n'", 0);
             Assert.Equal("treść umowy", Odczyt(umowa, "", ""));
+
+            // A file edited while the one before it stays keeps its place in the list.
+            lista = Dane.ListaPlikow();
+            Dane.Plik(lista, "", "umowa.txt", umowa);
+            Dane.Plik(lista, "E", "aneks.txt", aneks, "n");
+            Assert.True(Zapisz(lista, arc, rej, "", ""));
+            Assert.Equal(2, FunBaza.ExecuteSelectInt("SELECT lp FROM arc_dokumenty_pliki WHERE plik_id = " + aneks, 0));
+
+            // A file whose image cannot be written (its database is missing) fails the save.
+            lista = Dane.ListaPlikow();
+            Dane.Plik(lista, "N", Dane.PlikTymczasowy("brak.txt", "brak"), -1);
+            Assert.False(Zapisz(lista, arc, rej, "brak.sdf", "", 1));
 
             // A renamed file and a removed one, as karARDOK's list marks them.
             lista = Dane.ListaPlikow();

@@ -92,5 +92,38 @@ namespace DMSArchiw.Tests
             FunReg.BaseKeyDelete(nazwa + " nowa");
             dlg.Close();
         }
+
+        [Fact]
+        public void NieznanaNazwaUsunietePolaczenieINieudanyZapis()
+        {
+            dlgLista dlg = Otworz();
+            string nazwa = NowePolaczenie(dlg, "lista " + Guid.NewGuid().ToString("N").Substring(0, 6));
+            Okna.Pole<TextBox>(dlg, "txtBazaNazwa").Text = "lista.sdf";
+            Okna.Wywolaj(dlg, "butZastosuj_Click");
+            dlg.Close();
+
+            // A name that matches no stored connection: the first one is shown, and can be deleted.
+            dlg = new dlgLista("brak", 0, false);
+            dlg.Show();
+            Assert.NotEqual("", Okna.Pole<TextBox>(dlg, "txtBazaNazwa").Text);
+            Assert.True(Okna.Pole<Button>(dlg, "butUsun").Enabled);
+
+            // After deleting the selected one, edits have no connection to go to.
+            ListView lista = Okna.Pole<ListView>(dlg, "lstPolaczenia");
+            foreach (ListViewItem itm in lista.Items) itm.Selected = itm.Text == nazwa;
+            Okna.Odpowiadaj(() => Okna.Wywolaj(dlg, "butUsun_Click"), DialogResult.Yes);
+            Okna.Pole<TextBox>(dlg, "txtBazaLogin").Text = "inny";
+            Okna.Wywolaj(dlg, "butZastosuj_Click");
+            Okna.Wywolaj(dlg, "butOK_Click");
+            dlg.Close();
+
+            // A save the registry refuses (a name over 255 characters) keeps the dialog open.
+            dlg = Otworz();
+            NowePolaczenie(dlg, new string('x', 300));
+            Okna.Pole<TextBox>(dlg, "txtBazaNazwa").Text = "lista.sdf";
+            Assert.Single(Okna.Odpowiadaj(() => Okna.Wywolaj(dlg, "butOK_Click")));
+            Assert.Equal(DialogResult.None, dlg.DialogResult);
+            dlg.Close();
+        }
     }
 }

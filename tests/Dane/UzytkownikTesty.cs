@@ -27,7 +27,13 @@ namespace DMSArchiw.Tests
             Okna.Pole<TextBox>(dlg, "txthaslo").Text = "tajne";
             Okna.Pole<TextBox>(dlg, "txthaslo2").Text = "tajne";
             foreach (ListViewItem itm in Okna.Pole<ListView>(dlg, "lstRejestry").Items) itm.Checked = itm.Tag.ToString() == rej.ToString();
-            foreach (ListViewItem itm in Okna.Pole<ListView>(dlg, "lstWprowadzanie").Items) itm.Checked = true;
+            ListView wprowadzanie = Okna.Pole<ListView>(dlg, "lstWprowadzanie");
+            foreach (ListViewItem itm in wprowadzanie.Items) itm.Checked = true;
+            // foreign-only for all, then own-only for the first alone: each keeps its own right
+            Okna.Pole<CheckBox>(dlg, "cbWprowObce").Checked = true;
+            Okna.Wywolaj(dlg, "cbWprowObce_MouseUp", dlg, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            wprowadzanie.Items[0].Selected = true;
+            Okna.Wywolaj(dlg, "menuWprowWlasne_Click");
             Assert.Empty(Okna.Odpowiadaj(() => Okna.Wywolaj(dlg, "butZapisz_Click")));
 
             var rdr = FunBaza.ExecuteReader("SELECT login, symbol, haslo, grupa_id, blokada FROM db_users WHERE user_id = " + user);
@@ -38,6 +44,7 @@ namespace DMSArchiw.Tests
             rdr.Close();
             Assert.Equal(rej.ToString(), FunBaza.ExecuteSelectStr("SELECT dostep FROM db_users_dostep WHERE user_id = " + user + " AND tablica = 'arc_rejestry'", ""));
             Assert.Equal((rej + 1) + "," + rej, FunBaza.ExecuteSelectStr("SELECT dostep FROM db_users_dostep WHERE user_id = " + user + " AND tablica = 'arc_rejestry_wpr'", ""));
+            Assert.Equal((rej + 1) + "u," + rej + "o", FunBaza.ExecuteSelectStr("SELECT uprawnienia FROM db_users_dostep WHERE user_id = " + user + " AND tablica = 'arc_rejestry_wpr'", ""));
 
             // Reopened, the dialog shows the stored values and the password in clear.
             dlg = new dlgWlasUser(user);
@@ -60,6 +67,12 @@ namespace DMSArchiw.Tests
             Okna.Pole<TextBox>(dlg, "txtlogin").Text = "nowy";
             Okna.Pole<TextBox>(dlg, "txtsymbol").Text = "ADM";
             Assert.Equal(new[] { "Błąd danych użytkownika: Użytkownik o symbolu: ADM istnieje już w bazie danych. Zmień symbol i spróbuj ponownie." },
+                Okna.Odpowiadaj(() => Okna.Wywolaj(dlg, "butZapisz_Click")));
+            // a new login with two different passwords: nothing is saved
+            Okna.Pole<TextBox>(dlg, "txtsymbol").Text = "N2";
+            Okna.Pole<TextBox>(dlg, "txthaslo").Text = "a";
+            Okna.Pole<TextBox>(dlg, "txthaslo2").Text = "b";
+            Assert.Equal(new[] { "Błąd wprowadzania hasła: Błędne hasło. Wprowadź dwukrotnie takie samo hasło." },
                 Okna.Odpowiadaj(() => Okna.Wywolaj(dlg, "butZapisz_Click")));
             Assert.Equal("uzytkownik2", FunBaza.ExecuteSelectStr("SELECT login FROM db_users WHERE user_id = " + user, ""));
         }

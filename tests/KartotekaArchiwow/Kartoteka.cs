@@ -29,7 +29,7 @@ namespace DMSArchiw.Tests
             Sql("INSERT INTO slo_dokumenty (dok_id, nazwa, symbol) VALUES (2, 'Album', 'AL')");
             string[][] pola = {
                 new[] { "Opis", "Tekst[60]", "", "0" }, new[] { "Kwota", "Waluta", "", "0" }, new[] { "Ilość", "Liczba", "", "0" },
-                new[] { "Data odbioru", "Data", "", "1" }, new[] { "Pilne", "Tak/Nie", "", "0" }, new[] { "Rodzaj", "Lista", "A;B;C", "0" } };
+                new[] { "Data odbioru", "Data", "", "1" }, new[] { "Pilne", "Tak/Nie", "Tak", "0" }, new[] { "Rodzaj", "Lista", "A;B;C", "0" } };
             for (int i = 0; i < pola.Length; i++)
                 Sql("INSERT INTO slo_dokumenty_pola (dok_id, lp, nazwa, typ, lista, wymagane) VALUES (1, ?, ?, ?, ?, ?)",
                     i + 1, pola[i][0], pola[i][1], pola[i][2], pola[i][3] == "1");

@@ -43,6 +43,12 @@ namespace DMSArchiw.Tests
             }
             Assert.False(k.Lista.Columns["arc_id"].Visible);
             Assert.Equal("Lp. rejestru", k.Lista.Columns["rej_numer"].HeaderText);
+
+            // a register form the user closed is opened anew by the next node
+            k.Kar.Close();
+            k.Otworz("rdx2");
+            Assert.False(k.Kar.IsDisposed);
+            Assert.Equal("B2,B3,B4", string.Join(",", k.Tytuly()));
         }
 
         [Fact]
@@ -115,9 +121,11 @@ namespace DMSArchiw.Tests
             Assert.Equal(6, pola.Rows.Count);
             Assert.Equal("Data odbioru*", pola.Rows[3].Cells[1].Value);
             pola.Rows[0].Cells[2].Value = "Akta osobowe";
-            pola.Rows[1].Cells[2].Value = 1234.5m;
+            pola.Rows[1].Cells[2].Value = 1234567.89m;
             pola.Rows[2].Cells[2].Value = 3f;
-            pola.Rows[4].Cells[2].Value = true;
+            // the template ticks Pilne; the user unticks it
+            Assert.Equal(true, pola.Rows[4].Cells[2].Value);
+            pola.Rows[4].Cells[2].Value = false;
             pola.Rows[5].Cells[2].Value = "B";
             k.Pole<TextBox>("txtdok_nazwa").Text = "Teczka Kowalskiego";
 
@@ -132,17 +140,17 @@ namespace DMSArchiw.Tests
             Assert.True(k.Pole<SplitContainer>("splitFORMS").Panel2Collapsed);
             Assert.Equal(numer, k.Wartosc("SELECT rej_numer FROM arc_dokumenty WHERE dok_nazwa = 'Teczka Kowalskiego'"));
             Assert.Equal(numer, k.Wartosc("SELECT dok_numer FROM arc_dokumenty WHERE dok_nazwa = 'Teczka Kowalskiego'"));
-            Assert.Equal("Tak", k.Wartosc("SELECT wartosc FROM arc_dokumenty_pola WHERE lp = 5"));
+            Assert.Equal("Nie", k.Wartosc("SELECT wartosc FROM arc_dokumenty_pola WHERE lp = 5"));
             Assert.Equal("Data odbioru", k.Wartosc("SELECT nazwa FROM arc_dokumenty_pola WHERE lp = 4"));
 
             // read back into the form
             k.Wybierz("Teczka Kowalskiego");
             Okna.Wywolaj(kar, "butKarEdycja_Click");
             Assert.Equal("Akta osobowe", pola.Rows[0].Cells[2].Value);
-            Assert.Equal(1234.5, Convert.ToDouble(pola.Rows[1].Cells[2].Value), 3);
+            Assert.Equal(1234567.89m, pola.Rows[1].Cells[2].Value);
             Assert.Equal(3.0, Convert.ToDouble(pola.Rows[2].Cells[2].Value), 3);
             Assert.Equal(odbior, pola.Rows[3].Cells[2].Value);
-            Assert.Equal(true, pola.Rows[4].Cells[2].Value);
+            Assert.Equal(false, pola.Rows[4].Cells[2].Value);
             Assert.Equal("B", pola.Rows[5].Cells[2].Value);
             Assert.Equal("Data odbioru*", pola.Rows[3].Cells[1].Value);
         }
@@ -173,11 +181,15 @@ namespace DMSArchiw.Tests
         {
             Kartoteka.Archiwum(1, 2, 1, "Stary tytuł", 2);
             karARDOK kar = k.Otworz("rdx2");
+            SplitContainer split = k.Pole<SplitContainer>("splitFORMS");
+            // a double click on the header with no row selected opens nothing
+            k.Lista.ClearSelection();
+            Okna.Wywolaj(kar, "gridFORMS_CellDoubleClick", k.Lista, new DataGridViewCellEventArgs(0, -1));
+            Assert.True(split.Panel2Collapsed);
             k.Wybierz("Stary tytuł");
             Okna.Wywolaj(kar, "butKarEdycja_Click");
             TextBox nazwa = k.Pole<TextBox>("txtdok_nazwa");
             Button zastosuj = k.Pole<Button>("butZastosuj");
-            SplitContainer split = k.Pole<SplitContainer>("splitFORMS");
             Assert.False(zastosuj.Enabled);
 
             nazwa.Text = "Nowy tytuł";
@@ -307,12 +319,22 @@ namespace DMSArchiw.Tests
             Assert.Equal(DateTime.Today.AddDays(7).ToShortDateString(), historia.Rows[1].Cells[5].Value);
             Assert.Equal("2", k.Wartosc("SELECT user_id_do FROM arc_dokumenty_historia WHERE arc_id = 1 AND lp = 2"));
 
-            // a right click on the share row selects it and opens the menu
+            // a right click on the header selects nothing, one on the share row selects it and opens the menu
+            Okna.Wywolaj(kar, "gridObieg_CellMouseDown", historia, new DataGridViewCellMouseEventArgs(1, -1, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
             Okna.Wywolaj(kar, "gridObieg_CellMouseDown", historia, new DataGridViewCellMouseEventArgs(1, 1, 0, 0, new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0)));
             Okna.Wywolaj(kar, "mnuDostep_Opening", k.Pole<ContextMenuStrip>("mnuDostep"), new CancelEventArgs());
             Assert.True(k.Pole<ToolStripMenuItem>("mnuDostepUsun").Enabled);
             Okna.Odpowiadaj(() => Okna.Wywolaj(kar, "mnuDostepUsun_Click"), DialogResult.Yes);
             Assert.Equal("Otwarte", Kolumna(historia, 2));
+
+            // with the database out of reach the share is refused with a message
+            string polaczenie = ParBaza.BazaConStr;
+            ParBaza.BazaConStr = FunBaza.UtworzParConStr("sdf", BazaTestowa.Folder, "brak.sdf", "", "");
+            try
+            {
+                Assert.Single(Okna.Odpowiadaj(() => Assert.False((bool)Okna.Wywolaj(kar, "DokumentStatusZmien", 1L, "Udostępnione", 2, "2025-01-01T00:00:00", "2025-01-02T00:00:00"))));
+            }
+            finally { ParBaza.BazaConStr = polaczenie; }
         }
 
         private static string Kolumna(DataGridView grid, int kolumna)
