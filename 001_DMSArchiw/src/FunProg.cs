@@ -77,6 +77,7 @@ namespace DMSArchiw
             }
             catch (Exception ex)
             {
+                con.Close();
                 SystemFunctions.ErrorHandler(ex, "Błąd odczytu menu Rejestry", sql);
             }
         }
@@ -159,7 +160,7 @@ namespace DMSArchiw
                             TreeNode tn2 = tnja.Nodes.Add("Udostępniam" + RejestrLiczbaDok(ParProg.TreeMenuMojeLiczba, ParBaza.UserID, "d", ""));
                             tn2.Tag = "rud" + reader1["user_id"].ToString();
                             if (tn2.Tag.ToString() == par_selected) node_selected = tn2;
-                            if (lista.IndexOf(par_node.FullPath + "0") > 0) tnja.Collapse();
+                            if (lista.IndexOf(tnja.FullPath + "0") > 0) tnja.Collapse();
                             else tnja.Expand();
                         }
                     }
@@ -185,7 +186,7 @@ namespace DMSArchiw
                     // In admin mode the current user is removed from the group join when shown
                     // separately. IS null keeps groups without members.
                     if (ParProg.TreeMenuWyodrebnij) setwbio = " WHERE ( db_users.user_id != " + ParBaza.UserID + " or db_users.user_id IS null ) ";
-                    sql = "SELECT 'ru' AS rodzaj, user_id, nazwa FROM db_users WHERE grupa_id = 0 and login != '@userlogin' and bezmenu = 0 UNION "
+                    sql = "SELECT 'ru' AS rodzaj, user_id, nazwa FROM db_users WHERE grupa_id = 0 " + wyodrebnij + " and bezmenu = 0 UNION "
                         + "SELECT DISTINCT 'gu', db_users_grupy.grupa_id, db_users_grupy.nazwa FROM db_users_grupy "
                         + "LEFT JOIN db_users ON db_users_grupy.grupa_id = db_users.grupa_id " + setwbio + " ORDER BY rodzaj, nazwa";
                 }
@@ -250,16 +251,16 @@ namespace DMSArchiw
                         if (ParProg.TreeMenuGrupyOpcje & !ParProg.TrybAdmin)
                         {
                             // These entries are inserted after the member nodes have been added,
-                            // at positions 0, 2 and 3 among the members.
+                            // at positions 0, 1 and 2, ahead of the members.
                             TreeNode tn1 = tn.Nodes.Insert(0, "Wprowadzone" + RejestrLiczbaDok(ParProg.TreeMenuGrupyLiczba, (int)reader["user_id"], "gw", tooltip));
                             tn1.Tag = "guw" + reader["user_id"].ToString();
                             if (tn1.Tag.ToString() == par_selected) node_selected = tn1;
                             tn1.ToolTipText = tooltip;
-                            TreeNode tn2 = tn.Nodes.Insert(2, "Ma dostęp" + RejestrLiczbaDok(ParProg.TreeMenuGrupyLiczba, (int)reader["user_id"], "gm", tooltip));
+                            TreeNode tn2 = tn.Nodes.Insert(1, "Ma dostęp" + RejestrLiczbaDok(ParProg.TreeMenuGrupyLiczba, (int)reader["user_id"], "gm", tooltip));
                             tn2.Tag = "gum" + reader["user_id"].ToString();
                             if (tn2.Tag.ToString() == par_selected) node_selected = tn2;
                             tn2.ToolTipText = tooltip;
-                            TreeNode tn3 = tn.Nodes.Insert(3, "Udostępnia" + RejestrLiczbaDok(ParProg.TreeMenuGrupyLiczba, (int)reader["user_id"], "gd", tooltip));
+                            TreeNode tn3 = tn.Nodes.Insert(2, "Udostępnia" + RejestrLiczbaDok(ParProg.TreeMenuGrupyLiczba, (int)reader["user_id"], "gd", tooltip));
                             tn3.Tag = "gud" + reader["user_id"].ToString();
                             if (tn3.Tag.ToString() == par_selected) node_selected = tn3;
                             tn3.ToolTipText = tooltip;
@@ -274,6 +275,7 @@ namespace DMSArchiw
             }
             catch (Exception ex)
             {
+                con.Close();
                 SystemFunctions.ErrorHandler(ex, "Błąd odczytu menu Użytkownicy", sql);
             }
         }
@@ -463,6 +465,7 @@ namespace DMSArchiw
             }
             catch (Exception ex)
             {
+                con.Close();
                 SystemFunctions.ErrorHandler(ex, "Błąd odczytu menu Dokumenty", sql);
             }
         }

@@ -50,7 +50,7 @@ namespace DMSArchiw
                     cmb.Items.Add(new CmbItmStr("Kartoteka1", "1. Lp. rejestru, Data rej, Jednostka, Nazwa, Nr oznaczenie, Zawartość - 1 linia"));
                     cmb.Items.Add(new CmbItmStr("Kartoteka2", "2. Lp. rejestru, Data rej, Jednostka, Nazwa, Nr oznaczenie, Zawartość - 2 linie"));
                     cmb.Items.Add(new CmbItmStr("Kartoteka3", "3. Nr rejestru/Data rej., Jednostka/Nazwa, Nr, oznaczenie/Data utw., Zawartość, Utworzył/Status - 2 linie"));
-                    cmb.Items.Add(new CmbItmStr("Kartoteka4", "3. Nr rejestru/Data rej., Jednostka/Nazwa, Nr, oznaczenie/Data utw., Zawartość/Uwagi, Utworzył/Status - 2 linie"));
+                    cmb.Items.Add(new CmbItmStr("Kartoteka4", "4. Nr rejestru/Data rej., Jednostka/Nazwa, Nr, oznaczenie/Data utw., Zawartość/Uwagi, Utworzył/Status - 2 linie"));
                     cmb.Items.Add(new CmbItmStr("Kartoteka5", "5. Rejestr/Archiwum, Lp. rejestru/Nr, oznaczenie, Data rej./Data utw., Jednostka/Nazwa, Zawartość - 2 linie"));
                 }
             }
@@ -368,6 +368,8 @@ namespace DMSArchiw
 
                 dalej = DrukujElement("podpis", grid, e, gfx, dalej, ref lp);
             }
+            rd.Close();
+            rd.Dispose();
 
             // This returns true when the page ran out of room (dalej false), which signals that
             // another page is needed.
@@ -451,6 +453,8 @@ namespace DMSArchiw
                     zalimg.Dispose();
                 }
             }
+            rd.Close();
+            rd.Dispose();
 
             return (!dalej);
         }

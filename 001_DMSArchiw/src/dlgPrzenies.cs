@@ -221,6 +221,7 @@ namespace DMSArchiw {
 
         private bool PrzeniesDane() {
             Stream plik = null;
+            OleDbDataReader rdr = null;
             var przenies = true;
             var errorOpis = "";
 
@@ -256,7 +257,7 @@ namespace DMSArchiw {
                     // and 1 + 3 + 3 reaches it.
                     prgBar.Maximum = (2 * plikow) + 1;
                     prgBar.Value = 1;
-                    var rdr = FunBaza.ExecuteReader(sql_img);
+                    rdr = FunBaza.ExecuteReader(sql_img);
                     // The non-short-circuit & still calls Read after a failure, but the loop ends
                     // after the first failed copy.
                     while (rdr.Read() & przenies) {
@@ -295,12 +296,17 @@ namespace DMSArchiw {
                             FunBaza.ExecuteNonQuery(sql_img_new);
                             prgBar.Value += 1;
                         }
+                        rdr_del.Close();
+                        rdr_del.Dispose();
                     }
                 }
             } catch (Exception Ex) {
                 SystemFunctions.ErrorHandler(Ex, "Błąd przenoszenia danych.", sql_img_new);
                 if (plik != null && plik.Length > 0) {
                     plik.Close();
+                }
+                if (rdr != null) {
+                    rdr.Close();
                 }
                 return false;
             }

@@ -463,8 +463,9 @@ namespace DMSArchiw {
             if (przenumeruj_lp) {
                 Cursor.Current = Cursors.WaitCursor;
                 var sql = "SELECT plik_id FROM arc_dokumenty_pliki WHERE arc_id = " + arcid + " ORDER BY plik_id ";
+                OleDbDataReader rdr = null;
                 try {
-                    var rdr = FunBaza.ExecuteReader(sql);
+                    rdr = FunBaza.ExecuteReader(sql);
                     if (rdr != null && rdr.HasRows) {
                         var lp = 1;
                         while (rdr.Read()) {
@@ -477,6 +478,8 @@ namespace DMSArchiw {
                     }
                 } catch (Exception ex) {
                     SystemFunctions.ErrorHandler(ex, "Błąd aktualizacji lp plików", sql);
+                } finally {
+                    if (rdr != null) rdr.Close();
                 }
                 Cursor.Current = Cursors.Default;
             }

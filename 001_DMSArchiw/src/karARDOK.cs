@@ -173,6 +173,7 @@ namespace DMSArchiw
             }
             catch (Exception e)
             {
+                blok_rowenter = false;
                 SystemFunctions.ErrorHandler(e, "Błąd połączenia lub wykonania komendy SQL", polkom);
                 return false;
             }
@@ -334,7 +335,7 @@ namespace DMSArchiw
             else ParDok.rej_id = Convert.ToInt32(cmbrejestr.SelectedValue.ToString());
             string polkom = "SELECT * FROM arc_rejestry WHERE rej_id = " + ParDok.rej_id.ToString();
             OleDbDataReader Czyt = FunBaza.ExecuteReader(polkom);
-            if (Czyt.Read())
+            if (Czyt != null && Czyt.Read())
             {
                 ParRej.rej_symbol = Czyt["symbol"].ToString();
                 ParRej.num_szablon = Czyt["numer_szablon"].ToString();
@@ -346,7 +347,7 @@ namespace DMSArchiw
                 ParRej.baza_haslo = Czyt["baza_haslo"].ToString();
                 ParRej.baza_haslo = FunHas.HasloDekoduj(ParRej.baza_haslo, ParRej.baza_login);
             }
-            Czyt.Close();
+            if (Czyt != null) Czyt.Close();
             if (ParRej.num_edycja)
             {
                 txtrej_numer.ReadOnly = false; txtrej_numer.TabStop = true;
@@ -682,6 +683,7 @@ namespace DMSArchiw
                 }
                 else
                 {
+                    Czyt.Close();
                     Cursor.Current = Cursors.Default;
                     return false;
                 }

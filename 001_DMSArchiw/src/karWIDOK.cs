@@ -152,6 +152,7 @@ namespace DMSArchiw
                 return;
 
             this.Tag = akt_tablica;
+            OleDbConnection conBaza = null;
             try
             {
                 // wstępne dane do kartoteki
@@ -167,7 +168,7 @@ namespace DMSArchiw
                 tablica.TableName = akt_tablica;
                 adapter = new OleDbDataAdapter();
                 bindWIDOK = new BindingSource();
-                OleDbConnection conBaza = new OleDbConnection(ParBaza.BazaConStr);
+                conBaza = new OleDbConnection(ParBaza.BazaConStr);
                 OleDbCommand kom = new OleDbCommand(komSELECT + komWHERE + komORDER, conBaza);
                 conBaza.Open();
                 adapter.SelectCommand = kom;
@@ -253,6 +254,7 @@ namespace DMSArchiw
             }
             catch (Exception e)
             {
+                if (conBaza != null) conBaza.Close();
                 SystemFunctions.ErrorHandler(e, "Błąd dostępu do danych, widok: " + akt_rodzaj, komSELECT + komWHERE + komORDER);
             }
         }

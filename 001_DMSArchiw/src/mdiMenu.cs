@@ -2101,7 +2101,7 @@ namespace DMSArchiw
 				{
 					// Admin names are cut to 35 characters and user status names to 20. Single
 					// quotes are doubled because the text is placed inside a quoted SQL literal.
-					if (etext.Length > 35) etext = e.Label.Substring(0, 35);
+					if (etext.Length > 35) etext = etext.Substring(0, 35);
 					etext = etext.Replace("'", "''");
 
 					string smode = "";
