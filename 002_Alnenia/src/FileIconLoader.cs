@@ -12,6 +12,9 @@ namespace Alnenia
         [DllImport("shell32.dll")]
         static extern IntPtr SHGetFileInfo( string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags );
 
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon( IntPtr hIcon );
+
         const uint SHGFI_ICON = 0x100;
         const uint SHGFI_LARGEICON = 0x0;     // 'Large icon
         const uint SHGFI_SMALLICON = 0x1;     // 'Small icon
@@ -38,10 +41,14 @@ namespace Alnenia
             else
                 hSuccess = SHGetFileInfo( fileName, FILE_ATTRIBUTE_NORMAL, ref shinfo, (uint) Marshal.SizeOf( shinfo ), SHGFI_ICON | SHGFI_SMALLICON | SHGFI_USEFILEATTRIBUTES );
             
-            // On failure FromHandle throws and the caller gets null instead of an exception.
+            // On failure FromHandle throws and the caller gets null instead of an exception. The
+            // Icon from FromHandle does not own the shell's handle, so a copy is returned and the
+            // handle destroyed.
             try
             {
-                return Icon.FromHandle( shinfo.hIcon );
+                Icon ikona = (Icon) Icon.FromHandle( shinfo.hIcon ).Clone();
+                DestroyIcon( shinfo.hIcon );
+                return ikona;
             }
             catch
             {

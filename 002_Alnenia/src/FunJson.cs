@@ -13,10 +13,13 @@ namespace Alnenia
             int pozycja = par_json.IndexOf(par_nazwa);
             if (pozycja > 0)
             {
-                // The value ends at the first quote-comma after the key, then at a quote-brace,
-                // then at any brace. For {"id":"5","n":"A"} and "id" the text cut out is "5 with
-                // its opening quote.
-                int pozycja_kon = par_json.IndexOf("\",", pozycja + par_nazwa.Length);
+                // A quoted value ends at the first quote-comma after the key, then at a
+                // quote-brace, then at any brace. For {"id":"5","n":"A"} and "id" the text cut out
+                // is "5 with its opening quote. An unquoted value (number, true, false, null) ends
+                // at the first comma or brace.
+                int pozycja_kon = par_json.Substring(pozycja + par_nazwa.Length).StartsWith("\"")
+                    ? par_json.IndexOf("\",", pozycja + par_nazwa.Length)
+                    : par_json.IndexOfAny(new char[] { ',', '}' }, pozycja + par_nazwa.Length);
                 if (pozycja_kon < 0)
                     pozycja_kon = par_json.IndexOf("\"}", pozycja + par_nazwa.Length);
                 if (pozycja_kon < 0)

@@ -442,7 +442,7 @@ namespace Alnenia
                 req.Accept = "text/xml";
                 req.Method = "POST";
                 // The 3 s timeout covers only synchronous calls. BeginGetResponse ignores it, so
-                // WaitOne below can wait longer.
+                // WaitOne below waits at most as long and then aborts the request.
                 req.Timeout = 3000;
                 Thread.Sleep(delay);
                 using (Stream stm = req.GetRequestStream()) //write down the request
@@ -451,7 +451,7 @@ namespace Alnenia
                 }
 
                 IAsyncResult asyncResult = req.BeginGetResponse(null, null);
-                asyncResult.AsyncWaitHandle.WaitOne();
+                if (!asyncResult.AsyncWaitHandle.WaitOne(req.Timeout)) req.Abort();
 
                 Thread.Sleep(delay);
                 WebResponse rt = req.EndGetResponse(asyncResult);    //gets the response
@@ -574,7 +574,7 @@ namespace Alnenia
                                     break;
                                 }
                                 }
-                            if (ad == "") wyj_dane = wyj_dane + "<Ulica>" + ad + "</Ulica>";
+                            if (nrdomu == "") wyj_dane = wyj_dane + "<Ulica>" + ad + "</Ulica>";
                         }
                     }
                     else
@@ -849,10 +849,9 @@ namespace Alnenia
                     // front to the end before the mod-97 test.
                     ci = (ci + ci.Substring(0, 4)).Remove(0, 4);
                 }
-                // Only P and L are turned into digits (P=25, L=21), so this test only works for
-                // Polish IBANs; letters of any other country stay in and make Convert.ToInt32
-                // throw.
-                ci = ci.Replace("P", "25").Replace("L", "21");
+                // Every letter is turned into two digits (A=10 ... Z=35), upper or lower case, so
+                // this test works for the IBANs of any country.
+                ci = Regex.Replace(ci.ToUpperInvariant(), "[A-Z]", m => (m.Value[0] - 'A' + 10).ToString());
                 // The digit string is about 30 characters long, too long for Int64, so it is cut
                 // into 6-digit pieces and the remainder of each piece is carried in front of the
                 // next one.

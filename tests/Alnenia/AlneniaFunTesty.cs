@@ -180,12 +180,18 @@ namespace DMSArchiw.Tests.Alnenia
             r = "61 1090 1014 0000 0712 1981 2875";
             Assert.False(FunNIP.IBAN_IsValid(ref r, true));
             Assert.Equal("61109010140000071219812875", r);
+            r = "pl61109010140000071219812874";
+            Assert.True(FunNIP.IBAN_IsValid(ref r, false));
+            r = "HU42 1177 3016 1111 1018 0000 0000";
+            Assert.True(FunNIP.IBAN_IsValid(ref r, true));
+            Assert.Equal("HU42 1177 3016 1111 1018 0000 0000", r);
         }
 
         [Fact]
         public void FunJson_OdczytParametrow()
         {
             Assert.Equal("r2", FunJson.OdczytParametr("requestId", Json));
+            Assert.Equal("5", FunJson.OdczytParametr("id", "{\"id\":5,\"b\":true,\"c\":\"x\"}"));
             Assert.Equal("\"1\"", FunJson.OdczytParametry("accountNumbers", Json.Substring(Json.IndexOf("\"name\":\"B\""))));
         }
 
